@@ -17,6 +17,7 @@ namespace dorrania
         /// All severe errors will be displayed.
         /// </summary>
         Errors,
+        WARN = Errors, // warnings: the SDK writes none of its own, so it shows what Errors shows
         /// <summary>
         /// Like Errors + Basic information.
         /// </summary>

@@ -27,6 +27,8 @@ namespace H.Common
         private UnityEngine.Events.UnityAction onAppInit;
         public UnityEngine.Events.UnityAction OnAppInit { get { return onAppInit; } set { onAppInit = value; } }
 
+        public UnityEngine.Events.UnityAction OnSignInCompleted { get; set; }
+
         private void LateUpdate()
         {
             // Escape is the Android back key. An open top window is closed first, and only when
@@ -165,6 +167,14 @@ namespace H.Common
             {
                 onAppInit.Invoke();
             }
+        }
+
+        /// <summary>
+        /// True while the active scene is the current game's startup scene.
+        /// </summary>
+        public bool IsInGameScene()
+        {
+            return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == HCommon.Config.GetGameConfig().StartupSceneName;
         }
 
         private void OnConfigSet(string configName)

@@ -54,6 +54,14 @@ namespace H.Common
         }
 
         /// <summary>
+        /// Makes the audio module find or create its audio service before the first sound.
+        /// </summary>
+        public void InitAudio()
+        {
+            HFramework.Audio.InitializeModule();
+        }
+
+        /// <summary>
         /// Builds Dictionaries from all SFX clips, for faster search upon request
         /// </summary>
         private void BuildSFXDictionaries()
@@ -84,7 +92,7 @@ namespace H.Common
         /// <param name="mode">SFX/Music identifier</param>
         public bool GetAudioComponent(H.Framework.Audio.AudioToggleMode mode)
         {
-            return HFramework.Audio.GetEnabled(mode);
+            return HFramework.Audio.GetModeValue(mode);
         }
 
         /// <summary>
@@ -191,7 +199,7 @@ namespace H.Common
         /// <param name="val">Whether the audio is enabled</param>
         public void TurnAudioComponent(AudioToggleMode mode, bool val)
         {
-            HFramework.Audio.SetEnabled(mode, val);
+            HFramework.Audio.SetModeValue(mode, val);
         }
 
         /// <summary>

@@ -12,6 +12,26 @@ namespace H.Common
     /// </summary>
     public class ConfigController : MonoBehaviour, IConfigController
     {
+        public UnityEngine.Events.UnityAction<string> OnConfigSet
+        {
+            get { return HFramework.Config.OnCurrentGameConfigChanged; }
+            set { HFramework.Config.OnCurrentGameConfigChanged = value; }
+        }
+
+        public UnityEngine.Events.UnityAction<bool> OnConfigFetched
+        {
+            get { return HFramework.Config.OnConfigFetched; }
+            set { HFramework.Config.OnConfigFetched = value; }
+        }
+
+        /// <summary>
+        /// Initialises the analytics services with the analytics config.
+        /// </summary>
+        public void InitConfig()
+        {
+            HFramework.Analytics.Init(GetAnalyticsConfig());
+        }
+
         /// <summary>
         /// Sets up the current game config.
         /// </summary>
@@ -30,7 +50,7 @@ namespace H.Common
         /// <param name="config">Game config</param>
         public bool SetupCurrentGameConfig(GameConfig config)
         {
-            HFramework.Config.SetCurrentGame(config);
+            HFramework.Config.SetCurrentGameConfig(config);
             // Compares by reference, so an equal but different config object counts as a failure.
             return HFramework.Config.CurrentGameConfig == config;
         }

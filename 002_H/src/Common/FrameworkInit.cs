@@ -14,7 +14,7 @@ namespace H.Common
         {
             // Runs once in the first scene, and DontDestroyOnLoad keeps this object alive across
             // scene loads.
-            HCommon.App.InitializeApp();
+            HCommon.App.InitApp();
         }
 
     }

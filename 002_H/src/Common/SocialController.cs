@@ -84,10 +84,10 @@ namespace H.Common
         }
 
         /// <summary>
-        /// The handler is subscribed in Awake and never removed, so this component has to exist
-        /// before sign-in completes.
+        /// The handler is subscribed when the app inits its common modules and never removed, so
+        /// this component has to exist before sign-in completes.
         /// </summary>
-        private void Awake()
+        public void InitSocialController()
         {
             HFramework.Auth.SignInFBHandler += OnFbSignInCompleted;
         }

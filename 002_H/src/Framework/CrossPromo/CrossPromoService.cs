@@ -13,7 +13,7 @@ namespace H.Framework.CrossPromo
         /// <summary>
         /// Called when interstitial is shown
         /// </summary>
-        UnityAction onInterstitialShown;
+        UnityAction onInterstitialShown = delegate { };
 
         /// <summary>
         /// Restart Interstitial controller
@@ -123,11 +123,10 @@ namespace H.Framework.CrossPromo
             if (RestartAdController.CanShowRestartVideoAd())
             {
                 bool isRestartInterstitialDisplayed = false;
-                HFramework.Ads.ShowInterstitialVideo(ref isRestartInterstitialDisplayed);
+                isRestartInterstitialDisplayed = HFramework.Ads.ShowInterstitialVideo();
 
                 if (isRestartInterstitialDisplayed)
                 {
-                    // Throws a NullReferenceException when no listener is assigned.
                     onInterstitialShown();
                 }
             }
@@ -155,10 +154,9 @@ namespace H.Framework.CrossPromo
                 yield return new WaitForSeconds(5f);
 
             bool adDisplayed = false;
-            HFramework.Ads.ShowInterstitialVideo(ref adDisplayed);
+            adDisplayed = HFramework.Ads.ShowInterstitialVideo();
             if (adDisplayed)
             {
-                // Same listener requirement as for the restart interstitial.
                 onInterstitialShown();
             }
         }

@@ -74,7 +74,7 @@ namespace H.Internal.Windows
 
 				// Frames of a second or longer, and time spent showing an ad, do not drain the
 				// timer.
-				if (ValidDeltaTime() && !HFramework.Ads.IsPlayingAd())
+				if (ValidDeltaTime() && !HFramework.Ads.IsPlayingAds)
 				{
 					timer -= Time.unscaledDeltaTime;
 				}

@@ -1,0 +1,14 @@
+namespace H.Framework.Windows
+{
+	public enum WindowType
+	{
+		Settings,
+		Leaderboards,
+		InGameLeaderboards,
+		Info,
+		Pause,
+		Result,
+		Customization,
+		CameraFlash
+	}
+}

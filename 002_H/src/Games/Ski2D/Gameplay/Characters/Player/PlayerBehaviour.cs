@@ -1,0 +1,51 @@
+using H.Common;
+using UnityEngine;
+
+namespace H.Games.Ski2D.Gameplay.Characters.Player
+{
+    /// <summary>
+    /// The player's skier: it holds its starting pose until the gameplay starts, then skis.
+    /// </summary>
+    public class PlayerBehaviour : CharacterBehaviour
+    {
+        private static PlayerBehaviour instance;
+
+        /// <summary>
+        /// The scene's player; null while the scene holds none.
+        /// </summary>
+        public static PlayerBehaviour GetInstance()
+        {
+            if (instance == null)
+            {
+                instance = FindObjectOfType<PlayerBehaviour>();
+            }
+
+            return instance;
+        }
+
+        protected override void OnAwake()
+        {
+            base.OnAwake();
+            HCommon.Game.OnGameplayStart += this.StartMoving;
+        }
+
+        private void Update()
+        {
+            if (!this.AlreadyStarted)
+            {
+                this.view.UpdateStartingPose();
+            }
+            else if (this.CanMove && !this.uiController.IsPaused)
+            {
+                this.UpdateMovement();
+                this.movement.UpdateDriftVelocity();
+                this.UpdateView();
+            }
+        }
+
+        private void OnDestroy()
+        {
+            HCommon.Game.OnGameplayStart -= this.StartMoving;
+        }
+    }
+}
