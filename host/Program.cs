@@ -128,12 +128,21 @@ namespace Host
         }
     }
 
-    /// <summary>Queues tasks continued from inside a frame and runs them on the host's thread between frames.</summary>
+    /// <summary>
+    /// Queues tasks continued from inside a frame and runs them on the host's thread between frames. An
+    /// engine reset starts a new scheduler, so continuations of the old world never run in the new one.
+    /// </summary>
     public sealed class MainThread : TaskScheduler
     {
-        public static readonly MainThread Scheduler = new MainThread();
         private readonly List<Task> queued = new List<Task>();
         private int threadId = Environment.CurrentManagedThreadId;
+
+        static MainThread()
+        {
+            EngineLoop.Resetting += () => Scheduler = new MainThread();
+        }
+
+        public static MainThread Scheduler { get; private set; } = new MainThread();
 
         public static void Pump()
         {

@@ -56,7 +56,6 @@ namespace Tests.Framework
         public void MalformedValueLogsAWarningAndKeepsTheConfig()
         {
             TestHost.Start();
-            System.Console.WriteLine("DBG " + HFramework.Config.gameObject.name + " " + HFramework.Config.Configs.Count + " " + string.Join("|", TestHost.Log.Take(6)));
             float before = StoredCrossPromo().remoteRefreshTimestamp;
             Fetch("{\"CrossPromoConfig\":\"{broken\"}");
             Assert.True(TestHost.FramesUntil(() => StoredCrossPromo().remoteRefreshTimestamp > before));

@@ -63,6 +63,7 @@ namespace Tests.Framework
             TestHost.Frames(20);
 
             HFramework.Windows.OpenWindow(WindowType.Settings, false, -1);
+            HFramework.Windows.OpenWindow(WindowType.Leaderboards, false, 0);
             TestHost.Run("key Escape");
             Assert.IsType<WindowPause>(HInternal.Windows.GetTopWindow());
             Assert.Equal(2, Events(log).Count);

@@ -1,5 +1,4 @@
 using H.Framework;
-using H.Framework.Config;
 using H.Framework.Windows;
 using H.Internal.Windows;
 using UnityEngine;
@@ -38,22 +37,17 @@ namespace H.Common
         public UnityAction OnCustomizationBought { get; set; }
 
         /// <summary>
-        /// Listens for the game's scene and for pauses, whoever raises them. Subscribing again
-        /// replaces the earlier subscription.
+        /// Listens for the game's scene and for pauses, whoever raises them.
         /// </summary>
         public void InitGame()
         {
-            SceneManager.sceneLoaded -= OnSceneLoaded;
             SceneManager.sceneLoaded += OnSceneLoaded;
-            OnGamePaused -= OnPaused;
             OnGamePaused += OnPaused;
         }
 
         private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
         {
-            GameConfig gameConfig = HCommon.Config.GetGameConfig();
-
-            if (gameConfig != null && scene.name == gameConfig.StartupSceneName)
+            if (scene.name == HCommon.Config.GetGameConfig().StartupSceneName)
             {
                 StartGame();
             }
@@ -65,7 +59,6 @@ namespace H.Common
         /// </summary>
         private void StartGame()
         {
-            isInGameplay = false;
             continuesLeft = CONTINUES_PER_GAME;
             Raise(OnGameStarted);
 
