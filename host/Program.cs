@@ -78,11 +78,18 @@ namespace Host
                     Step();
                     break;
                 case "click":
+                    // The press is handled inside the next frame, as Unity's event system does.
                     string name = line.Substring(line.IndexOf(words[0]) + 5).Trim();
-                    if (!EventSystem.Click(GameObject.Find(name)))
+                    Action<float> press = null;
+                    press = delta =>
                     {
-                        Console.WriteLine("[Host] no active object named " + name);
-                    }
+                        EngineLoop.BeforeUpdate -= press;
+                        if (!EventSystem.Click(GameObject.Find(name)))
+                        {
+                            Console.WriteLine("[Host] no active object named " + name);
+                        }
+                    };
+                    EngineLoop.BeforeUpdate += press;
                     Step();
                     break;
                 case "quit":
