@@ -155,6 +155,7 @@ namespace Tests.Framework
             Assert.Null(GameObject.Find("ContinueButton"));
             Assert.NotNull(GameObject.Find("ShareButton"));
             TestHost.Run("click RetryButton");
+            TestHost.Frames(1);
             Assert.Equal(new[] { "continue", "gameplay end", "game end", "game start" }, calls);
             Assert.True(HFramework.Windows.GetWindow<WindowPause>().IsStartingWindow);
             Assert.True(HCommon.Game.CanContinue());
