@@ -37,36 +37,35 @@ namespace Firebase.RemoteConfig
         private static Dictionary<string, string> fetched;
         private static Dictionary<string, string> active = new Dictionary<string, string>();
 
-        /// <summary>Reads the file on a worker thread; a missing or malformed file fetches no values.</summary>
+        /// <summary>Reads the file; the returned task is complete, so continuations run as the scheduler queues them.
+        /// A missing or malformed file fetches no values.</summary>
         public static Task FetchAsync(TimeSpan cacheExpiration)
         {
-            return Task.Run(() =>
+            Dictionary<string, string> values = new Dictionary<string, string>();
+            string path = Stubs.Settings.PathSetting("FIREBASE_REMOTE_CONFIG_FILE", "remote-config.json");
+            try
             {
-                Dictionary<string, string> values = new Dictionary<string, string>();
-                string path = Stubs.Settings.PathSetting("FIREBASE_REMOTE_CONFIG_FILE", "remote-config.json");
-                try
+                if (File.Exists(path))
                 {
-                    if (File.Exists(path))
+                    using (JsonDocument document = JsonDocument.Parse(File.ReadAllText(path)))
                     {
-                        using (JsonDocument document = JsonDocument.Parse(File.ReadAllText(path)))
+                        foreach (JsonProperty property in document.RootElement.EnumerateObject())
                         {
-                            foreach (JsonProperty property in document.RootElement.EnumerateObject())
-                            {
-                                values[property.Name] = property.Value.ValueKind == JsonValueKind.String ? property.Value.GetString() : property.Value.GetRawText();
-                            }
+                            values[property.Name] = property.Value.ValueKind == JsonValueKind.String ? property.Value.GetString() : property.Value.GetRawText();
                         }
                     }
                 }
-                catch (Exception e)
-                {
-                    Debug.LogWarning("[Firebase Remote Config] " + path + " is not a JSON object: " + e.Message);
-                    values.Clear();
-                }
-                lock (sync)
-                {
-                    fetched = values;
-                }
-            });
+            }
+            catch (Exception e)
+            {
+                Debug.LogWarning("[Firebase Remote Config] " + path + " is not a JSON object: " + e.Message);
+                values.Clear();
+            }
+            lock (sync)
+            {
+                fetched = values;
+            }
+            return Task.CompletedTask;
         }
 
         /// <summary>Makes the last fetched values active; true when that changed any value.</summary>

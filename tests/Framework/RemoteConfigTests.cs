@@ -1,10 +1,10 @@
 using System.IO;
 using System.Linq;
-using System.Threading;
 using H.Common;
 using H.Framework;
 using H.Framework.Config;
 using H.Framework.CrossPromo;
+using UnityEngine;
 using Xunit;
 
 namespace Tests.Framework
@@ -19,7 +19,15 @@ namespace Tests.Framework
         private static void Fetch(string remoteValues)
         {
             File.WriteAllText(Path.Combine(TestHost.DataDir, "remote-config.json"), remoteValues);
-            HFramework.Config.GetComponent<FirebaseRemoteConfigService>().ApplyTimer(1200);
+            // Started inside a frame, as the program starts it, so the fetch continues on the host's thread.
+            System.Action<float> start = null;
+            start = delta =>
+            {
+                EngineLoop.BeforeUpdate -= start;
+                HFramework.Config.GetComponent<FirebaseRemoteConfigService>().ApplyTimer(1200);
+            };
+            EngineLoop.BeforeUpdate += start;
+            TestHost.Frames(1);
         }
 
         [Fact]
@@ -43,8 +51,6 @@ namespace Tests.Framework
             Assert.Equal(5, HFramework.Config.GetConfig<RemoteConfig>().ConfigFetchDelay);
 
             // The fetch loop restarted with 5 s: a changed file is picked up after 5 s, not before.
-            Thread.Sleep(200);
-            TestHost.Frames(2);
             File.WriteAllText(Path.Combine(TestHost.DataDir, "remote-config.json"), "{\"CrossPromoConfig\":{\"deathsCountBetweenDeathAd\":6}}");
             TestHost.Run("wait 4");
             Assert.Equal(4, StoredCrossPromo().DeathsCountBetweenDeathAd);
