@@ -29,8 +29,7 @@ namespace H.Common
                 return null;
             }
 
-            string startingWallet = JsonUtility.ToJson(config.EconomyConfig.GameWalletSave);
-            return HFramework.PlayerSave.GetSave(string.Format(GAME_WALLET, config.GameName), () => JsonUtility.FromJson<PlayerGameWalletSave>(startingWallet));
+            return HFramework.PlayerSave.GetSave(string.Format(GAME_WALLET, config.GameName), () => JsonUtility.FromJson<PlayerGameWalletSave>(JsonUtility.ToJson(config.EconomyConfig.GameWalletSave)));
         }
 
         public PlayerWalletSave GetPlayerWallet()

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 using H.Common;
 using H.Common.Analytics;
 using H.Framework.Config;
@@ -144,23 +143,28 @@ namespace H.Framework.Economy
         }
 
         /// <summary>
-        /// Cents of a price text, e.g. "$0.99" gives 99 and "1,99 €" gives 199.
+        /// Cents of a price text, e.g. "$0.99" gives 99, "1,99 €" gives 199 and "$1,299.00" gives
+        /// 129900: only a last separator followed by one or two digits marks the cents.
         /// </summary>
         private static long GetCents(string price)
         {
-            string number = string.Empty;
+            long number = 0;
+            int digitsAfterSeparator = -1;
 
             foreach (char c in price)
             {
-                if (char.IsDigit(c) || c == '.' || c == ',')
+                if (char.IsDigit(c))
                 {
-                    number += c == ',' ? '.' : c;
+                    number = number * 10 + (c - '0');
+                    digitsAfterSeparator += digitsAfterSeparator >= 0 ? 1 : 0;
+                }
+                else if (c == '.' || c == ',')
+                {
+                    digitsAfterSeparator = 0;
                 }
             }
 
-            decimal value;
-            decimal.TryParse(number, NumberStyles.Number, CultureInfo.InvariantCulture, out value);
-            return (long)(value * 100);
+            return digitsAfterSeparator == 1 ? number * 10 : digitsAfterSeparator == 2 ? number : number * 100;
         }
     }
 }

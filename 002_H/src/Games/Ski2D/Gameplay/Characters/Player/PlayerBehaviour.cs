@@ -1,5 +1,5 @@
 using H.Common;
-using UnityEngine;
+using H.Games.Ski2D.Auxiliaries;
 
 namespace H.Games.Ski2D.Gameplay.Characters.Player
 {
@@ -8,19 +8,12 @@ namespace H.Games.Ski2D.Gameplay.Characters.Player
     /// </summary>
     public class PlayerBehaviour : CharacterBehaviour
     {
-        private static PlayerBehaviour instance;
-
         /// <summary>
         /// The scene's player; null while the scene holds none.
         /// </summary>
         public static PlayerBehaviour GetInstance()
         {
-            if (instance == null)
-            {
-                instance = FindObjectOfType<PlayerBehaviour>();
-            }
-
-            return instance;
+            return SkiSingleton<PlayerBehaviour>.GetInstance();
         }
 
         protected override void OnAwake()
