@@ -1,4 +1,4 @@
-// Stand-in for the Firebase Analytics SDK (Firebase.Analytics): records every event and writes it to the log.
+// Stand-in for the Firebase Analytics SDK (Firebase.Analytics): writes every event to the log.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -7,19 +7,12 @@ namespace Firebase.Analytics
 {
     public static class FirebaseAnalytics
     {
-        /// <summary>Stand-in only: every logged event, oldest first, with its parameters by name.</summary>
-        public static readonly List<(string Name, Dictionary<string, string> Parameters)> LoggedEvents = new List<(string, Dictionary<string, string>)>();
-
         public static void LogEvent(string name, params Parameter[] parameters)
         {
             Dictionary<string, string> values = new Dictionary<string, string>();
             foreach (Parameter parameter in parameters)
             {
                 values[parameter.Name] = parameter.Value;
-            }
-            lock (LoggedEvents)
-            {
-                LoggedEvents.Add((name, values));
             }
             Debug.Log("[Firebase Analytics] " + name + " {" + string.Join(", ", values.Select(p => p.Key + "=" + p.Value)) + "}");
         }

@@ -19,10 +19,6 @@ namespace UnityEngine
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static string identifier => "com.dorrania.h";
-        public static string version => "1.0";
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
-        public static int targetFrameRate { get; set; } = -1;
 
         /// <summary>H_PERSISTENT_DATA_PATH, default &lt;DataDir&gt;/persistent (created).</summary>
         public static string persistentDataPath
@@ -34,8 +30,6 @@ namespace UnityEngine
                 return p;
             }
         }
-
-        public static string dataPath => Path.Combine(System.AppContext.BaseDirectory, "Data");
 
         /// <summary>Stand-in: every URL passed to OpenURL, in order.</summary>
         public static List<string> OpenedURLs { get; } = new List<string>();

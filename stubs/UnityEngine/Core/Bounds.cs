@@ -11,26 +11,13 @@ namespace UnityEngine
 
         public Bounds(Vector3 center, Vector3 size) { m_Center = center; m_Extent = size * 0.5f; }
 
-        public Vector3 center { get => m_Center; set => m_Center = value; }
+        public Vector3 center => m_Center;
         public Vector3 size { get => m_Extent * 2f; set => m_Extent = value * 0.5f; }
-        public Vector3 extents { get => m_Extent; set => m_Extent = value; }
         public Vector3 min => m_Center - m_Extent;
         public Vector3 max => m_Center + m_Extent;
 
         public void SetMinMax(Vector3 mn, Vector3 mx) { m_Extent = (mx - mn) * 0.5f; m_Center = mn + m_Extent; }
         public void Encapsulate(Vector3 p) => SetMinMax(Vector3.Min(min, p), Vector3.Max(max, p));
-
-        public bool Contains(Vector3 p)
-        {
-            Vector3 a = min, b = max;
-            return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z;
-        }
-
-        public bool Intersects(Bounds o)
-        {
-            Vector3 a = min, b = max, c = o.min, d = o.max;
-            return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
-        }
 
         public bool Equals(Bounds o) => m_Center.Equals(o.m_Center) && m_Extent.Equals(o.m_Extent);
         public override bool Equals(object o) => o is Bounds b && Equals(b);

@@ -71,8 +71,6 @@ namespace UnityEngine
                 {
                     crt.anchorMin = ort.anchorMin;
                     crt.anchorMax = ort.anchorMax;
-                    crt.pivot = ort.pivot;
-                    crt.sizeDelta = ort.sizeDelta;
                 }
                 foreach (Component oc in o.components)
                 {

@@ -12,7 +12,7 @@ namespace UnityEngine
 
         internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
-            Coroutine c = new Coroutine { owner = owner, routine = routine };
+            Coroutine c = new Coroutine { owner = owner };
             c.stack.Push(routine);
             running.Add(c);
             Advance(c);
@@ -105,11 +105,11 @@ namespace UnityEngine
             }
         }
 
-        internal static void Stop(MonoBehaviour owner, Coroutine coroutine, IEnumerator routine)
+        internal static void Stop(MonoBehaviour owner, Coroutine coroutine)
         {
             foreach (Coroutine c in running.ToArray())
             {
-                if (ReferenceEquals(c.owner, owner) && ((coroutine != null && c == coroutine) || (routine != null && c.routine == routine))) Finish(c);
+                if (ReferenceEquals(c.owner, owner) && coroutine != null && c == coroutine) Finish(c);
             }
         }
 

@@ -39,8 +39,6 @@ namespace UnityEngine
         public static void LogFormat(string format, params object[] args) => Write(LogType.Log, Format(format, args));
         public static void LogWarningFormat(string format, params object[] args) => Write(LogType.Warning, Format(format, args));
         public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, Format(format, args));
-        public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, message); }
         public static void LogException(Exception exception) => LogException(exception, null);
 
         /// <summary>One line: type, message and the throwing method; the full trace goes to logMessageReceived.</summary>

@@ -11,13 +11,8 @@ namespace UnityEngine
         private static readonly List<KeyValuePair<Object, double>> pendingDestroy = new List<KeyValuePair<Object, double>>();
         private static bool inFrame, quitTeardown;
 
-        public static int FrameCount => Time.frameCount;
-
         /// <summary>Raised each frame after Start and before Update (argument: Time.deltaTime).</summary>
         public static event Action<float> BeforeUpdate;
-
-        /// <summary>Raised each frame after LateUpdate, before 2D physics (argument: Time.deltaTime).</summary>
-        public static event Action<float> AfterLateUpdate;
 
         /// <summary>Raised by Reset after every object is gone (stand-ins clear their state).</summary>
         public static event Action Resetting;
@@ -43,7 +38,6 @@ namespace UnityEngine
                 Send(all, "Update");
                 Coroutines.Tick(false);
                 Send(all, "LateUpdate");
-                Raise(AfterLateUpdate);
                 Physics2D.Simulate(Time.deltaTime);
                 Coroutines.Tick(true);
                 foreach (KeyValuePair<Object, double> p in pendingDestroy.Where(p => p.Value <= Time.timeAsDouble + 1e-6).ToArray())

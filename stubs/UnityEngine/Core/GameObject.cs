@@ -83,13 +83,9 @@ namespace UnityEngine
                 return tr;
             }
             if (componentType == typeof(Transform)) return tr;
-            if (componentType.IsDefined(typeof(DisallowMultipleComponent), true) && GetComponent(componentType) != null) return null;
             foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type req in new[] { rc.m_Type0, rc.m_Type1 })
-                {
-                    if (req != null && GetComponent(req) == null) AddComponent(req);
-                }
+                if (rc.m_Type0 != null && GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
             }
             Component c = (Component)Activator.CreateInstance(componentType, true);
             Attach(c);

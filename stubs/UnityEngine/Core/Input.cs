@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine API (UnityEngine.Input): keys, one touch and mouse button 0, fed by the host (SetKey, SetTouch).
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -56,7 +55,7 @@ namespace UnityEngine
             if (!want && held.Remove(KeyCode.Mouse0)) up.Add(KeyCode.Mouse0);
             touching = want;
             touchPos = pos;
-            current = new[] { new Touch { position = pos, deltaPosition = delta, deltaTime = Time.unscaledDeltaTime, tapCount = 1, phase = phase } };
+            current = new[] { new Touch { position = pos, deltaTime = Time.unscaledDeltaTime, phase = phase } };
         }
 
         internal static void Reset()
@@ -73,21 +72,10 @@ namespace UnityEngine
             current = new Touch[0];
         }
 
-        public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
-        public static bool anyKeyDown => down.Count > 0;
-        public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
-        public static Vector3 mousePosition => touchPos;
         public static int touchCount => current.Length;
         public static Touch[] touches => (Touch[])current.Clone();
-
-        public static Touch GetTouch(int index)
-        {
-            if (index < 0 || index >= current.Length) throw new ArgumentException("Index out of bounds.");
-            return current[index];
-        }
     }
 }

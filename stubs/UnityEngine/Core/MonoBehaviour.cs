@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine API (UnityEngine.MonoBehaviour): coroutines, Invoke, print.
+// Stand-in for the Unity engine API (UnityEngine.MonoBehaviour): coroutines.
 using System.Collections;
 
 namespace UnityEngine
@@ -16,18 +16,7 @@ namespace UnityEngine
             return Coroutines.Start(this, routine);
         }
 
-        public void StopCoroutine(Coroutine routine) => Coroutines.Stop(this, routine, null);
-        public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, null, routine);
+        public void StopCoroutine(Coroutine routine) => Coroutines.Stop(this, routine);
         public void StopAllCoroutines() => Coroutines.StopAll(this);
-
-        public void Invoke(string methodName, float time) => StartCoroutine(InvokeRoutine(methodName, time));
-
-        private IEnumerator InvokeRoutine(string methodName, float time)
-        {
-            yield return new WaitForSeconds(time);
-            Lifecycle.Call(this, methodName, new object[0]);
-        }
-
-        public static void print(object message) => Debug.Log(message);
     }
 }

@@ -16,10 +16,6 @@ namespace UnityEngine
         /// <summary>Stand-in: re-reads UNITY_RANDOM_SEED (EngineLoop.Reset).</summary>
         internal static void Reseed() { lock (sync) rng = Create(); }
 
-        public static void InitState(int seed) { lock (sync) rng = new System.Random(seed); }
-
-        public static float value => Range(0f, 1f);
-
         /// <summary>Both ends inclusive.</summary>
         public static float Range(float min, float max)
         {
@@ -33,16 +29,6 @@ namespace UnityEngine
         {
             if (min == max) return min;
             lock (sync) return min < max ? rng.Next(min, max) : rng.Next(max + 1, min + 1);
-        }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                double a, r;
-                lock (sync) { a = rng.NextDouble() * Math.PI * 2; r = Math.Sqrt(rng.NextDouble()); }
-                return new Vector2((float)(Math.Cos(a) * r), (float)(Math.Sin(a) * r));
-            }
         }
     }
 }

@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         public static int width { get; private set; } = 1080;
         public static int height { get; private set; } = 1920;
-        public static float dpi { get; set; } = 420f;
-        public static int sleepTimeout { get; set; } = -2;
 
         public static void SetResolution(int w, int h, bool fullscreen)
         {

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine API (UnityEngine.SystemInfo): a device id stable per machine, the device model.
+// Stand-in for the Unity engine API (UnityEngine.SystemInfo): a device id stable per machine.
 using System;
 using System.IO;
 using System.Security.Cryptography;
@@ -18,7 +18,5 @@ namespace UnityEngine
                 return Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(seed))).ToLowerInvariant();
             }
         }
-
-        public static string deviceModel => "Headless stand-in device";
     }
 }

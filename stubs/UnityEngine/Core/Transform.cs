@@ -1,11 +1,10 @@
 // Stand-in for the Unity engine API (UnityEngine.Transform): local position/rotation/scale, hierarchy, world conversions.
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
         private Transform parentTransform;
@@ -18,7 +17,6 @@ namespace UnityEngine
         public Vector3 localPosition { get => localPos; set => localPos = value; }
         public Quaternion localRotation { get => localRot; set => localRot = value.Normalized(); }
         public Vector3 localScale { get => localScl; set => localScl = value; }
-        public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
 
         public Vector3 position
         {
@@ -89,8 +87,6 @@ namespace UnityEngine
             return new Vector3(Div(v.x, localScl.x), Div(v.y, localScl.y), Div(v.z, localScl.z));
         }
 
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-
         /// <summary>Local-space Euler rotation.</summary>
         public void Rotate(Vector3 eulers) => localRotation = localRot * Quaternion.Euler(eulers);
 
@@ -111,14 +107,6 @@ namespace UnityEngine
             }
             return t;
         }
-
-        public void SetAsLastSibling()
-        {
-            parentTransform?.children.Remove(this);
-            parentTransform?.children.Add(this);
-        }
-
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         /// <summary>Stand-in: hands hierarchy and local values to a replacing transform (Transform -> RectTransform).</summary>
         internal void MoveStateTo(Transform other)

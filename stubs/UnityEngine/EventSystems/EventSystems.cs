@@ -8,8 +8,6 @@ namespace UnityEngine.EventSystems
 
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
 
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
 
     public class PointerEventData
@@ -27,7 +25,7 @@ namespace UnityEngine.EventSystems
     public class EventSystem : UIBehaviour
     {
         /// <summary>
-        /// Stand-in: a press and release on <paramref name="target"/>. Each of OnPointerDown, OnPointerUp and
+        /// Stand-in: a press and release on <paramref name="target"/>. Each of OnPointerDown and
         /// OnPointerClick goes, as Unity's ExecuteEvents.ExecuteHierarchy does, to the handlers on the nearest object
         /// from the target up its parents that has any, active and enabled ones only. Button handles the click by
         /// invoking its onClick. False when the target is missing or inactive.
@@ -37,7 +35,6 @@ namespace UnityEngine.EventSystems
             if (target == null || !target.activeInHierarchy) return false;
             var data = new PointerEventData(null);
             Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));
-            Send<IPointerUpHandler>(target, h => h.OnPointerUp(data));
             Send<IPointerClickHandler>(target, h => h.OnPointerClick(data));
             return true;
         }

@@ -7,7 +7,6 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
     [Serializable]
     public abstract class UnityEventBase
@@ -15,16 +14,13 @@ namespace UnityEngine.Events
         [NonSerialized] private List<Delegate> listeners;
 
         protected void Add(Delegate d) => (listeners ??= new List<Delegate>()).Add(d);
-        protected void Remove(Delegate d) => listeners?.Remove(d);
         protected Delegate[] Listeners => listeners?.ToArray() ?? new Delegate[0];
-        public void RemoveAllListeners() => listeners?.Clear();
     }
 
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => Add(call);
-        public void RemoveListener(UnityAction call) => Remove(call);
         public void Invoke() { foreach (Delegate d in Listeners) ((UnityAction)d)(); }
     }
 
@@ -32,15 +28,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => Add(call);
-        public void RemoveListener(UnityAction<T0> call) => Remove(call);
         public void Invoke(T0 arg0) { foreach (Delegate d in Listeners) ((UnityAction<T0>)d)(arg0); }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> call) => Add(call);
-        public void RemoveListener(UnityAction<T0, T1> call) => Remove(call);
-        public void Invoke(T0 arg0, T1 arg1) { foreach (Delegate d in Listeners) ((UnityAction<T0, T1>)d)(arg0, arg1); }
     }
 }

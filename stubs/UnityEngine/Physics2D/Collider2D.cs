@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine API (UnityEngine.Collider2D, BoxCollider2D, CircleCollider2D): axis-aligned bounds from the transform.
+// Stand-in for the Unity engine API (UnityEngine.Collider2D, BoxCollider2D): axis-aligned bounds from the transform.
 namespace UnityEngine
 {
     public class Collider2D : Behaviour
@@ -45,12 +45,5 @@ namespace UnityEngine
         public Vector2 size { get; set; } = Vector2.one;
 
         internal override Vector2 HalfSize => size * 0.5f;
-    }
-
-    public class CircleCollider2D : Collider2D
-    {
-        public float radius { get; set; } = 0.5f;
-
-        internal override Vector2 HalfSize => new Vector2(radius, radius);
     }
 }

@@ -6,8 +6,7 @@ namespace UnityEngine
 {
     public class Animator : Behaviour
     {
-        /// <summary>Stand-in: the state last played (its hash), its name when played by name, and the normalized time given.</summary>
-        public int PlayedStateHash { get; private set; }
+        /// <summary>Stand-in: the state last played: its name when played by name, and the normalized time given.</summary>
         public string PlayedStateName { get; private set; }
         public float PlayedNormalizedTime { get; private set; }
 
@@ -34,7 +33,6 @@ namespace UnityEngine
 
         public void Play(int stateNameHash, int layer, float normalizedTime)
         {
-            PlayedStateHash = stateNameHash;
             PlayedStateName = null;
             PlayedNormalizedTime = normalizedTime;
         }

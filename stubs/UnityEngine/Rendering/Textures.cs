@@ -7,11 +7,7 @@ using SixLabors.ImageSharp.PixelFormats;
 
 namespace UnityEngine
 {
-    public class Texture : Object
-    {
-        public virtual int width { get { return 0; } }
-        public virtual int height { get { return 0; } }
-    }
+    public class Texture : Object { }
 
     public class Texture2D : Texture
     {
@@ -19,8 +15,8 @@ namespace UnityEngine
 
         public Texture2D(int width, int height) { pixels = new Image<Rgba32>(width, height); }
 
-        public override int width { get { return pixels.Width; } }
-        public override int height { get { return pixels.Height; } }
+        public int width { get { return pixels.Width; } }
+        public int height { get { return pixels.Height; } }
 
         /// <summary>Decodes PNG or JPG bytes into this texture (resizing it); false when they are not an image.</summary>
         public bool LoadImage(byte[] data)
