@@ -16,7 +16,7 @@ using Xunit;
 
 namespace Tests.Common
 {
-    /// <summary>Issue 12: downloaded sprites, opening another app, and the gradient UI helpers.</summary>
+    /// <summary>Downloaded sprites, opening another app, and the gradient UI helpers.</summary>
     public class SpritesAppsGradientsTests
     {
         public SpritesAppsGradientsTests()
@@ -36,7 +36,7 @@ namespace Tests.Common
         }
 
         [Fact]
-        public void Job40_SpritesAreDownloadedCachedAndServedFromTheCache()
+        public void SpritesAreDownloadedCachedAndServedFromTheCache()
         {
             var free = new TcpListener(IPAddress.Loopback, 0);
             free.Start();
@@ -73,7 +73,7 @@ namespace Tests.Common
         }
 
         [Fact]
-        public void Job41_OpenAppStartsAnInstalledAppElseOpensItsStorePage()
+        public void OpenAppStartsAnInstalledAppElseOpensItsStorePage()
         {
             int live = AndroidJavaObject.LiveCount;
             BundleHelper.OpenApp("com.example.app");
@@ -94,7 +94,7 @@ namespace Tests.Common
         }
 
         [Fact]
-        public void Job42_GradientHelpersSetTheirShaderVectors()
+        public void GradientHelpersSetTheirShaderVectors()
         {
             var go = new GameObject("Slider");
             go.SetActive(false);

@@ -17,9 +17,9 @@ namespace Tests.Dorrania
         public AnalyticsTests()
         {
             Directory.CreateDirectory(dataDir);
-            Stubs.NativeEnvironment.Set("H_DATA_DIR", dataDir);
-            Stubs.NativeEnvironment.Set("HBI_DATA_DIR", null);
-            Stubs.NativeEnvironment.Set("HBI_OUTBOX", null);
+            NativeEnvironment.Set("H_DATA_DIR", dataDir);
+            NativeEnvironment.Set("HBI_DATA_DIR", null);
+            NativeEnvironment.Set("HBI_OUTBOX", null);
             Application.logMessageReceived += OnLog;
         }
 

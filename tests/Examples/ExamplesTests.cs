@@ -11,7 +11,7 @@ using Object = UnityEngine.Object;
 
 namespace Tests.Examples
 {
-    /// <summary>Issue 4: the scroll-view example scenes and the cooldown effect, placed as the host loads them.</summary>
+    /// <summary>The scroll-view example scenes and the cooldown effect, placed as the host loads them.</summary>
     public class ExamplesTests
     {
         public ExamplesTests()
@@ -33,7 +33,7 @@ namespace Tests.Examples
         }
 
         [Fact]
-        public void Job4_Example01ShowsTheVisibleCellsAndScrubsThemByPosition()
+        public void Example01ShowsTheVisibleCellsAndScrubsThemByPosition()
         {
             Load("Example01");
             Assert.Equal(new[] { "Cell 0", "Cell 1", "Cell 2" }, Cells<Example01ScrollViewCell>(c => c.DataIndex).Select(c => c.GetComponentInChildren<UnityEngine.UI.Text>().text));
@@ -46,7 +46,7 @@ namespace Tests.Examples
         }
 
         [Fact]
-        public void Job5_Example02PressScrollsToTheCellAndOnlyTheSelectedCellIsMarked()
+        public void Example02PressScrollsToTheCellAndOnlyTheSelectedCellIsMarked()
         {
             Load("Example02");
             Func<int, Example02ScrollViewCell> cell = i => Cells<Example02ScrollViewCell>(c => c.DataIndex).Single(c => c.DataIndex == i);
@@ -67,7 +67,7 @@ namespace Tests.Examples
         }
 
         [Fact]
-        public void Job6_CooldownCutOffFollowsElapsedOverTimeout()
+        public void CooldownCutOffFollowsElapsedOverTimeout()
         {
             Load("CooldownEffect");
             EventSystem.Click(GameObject.Find("CooldownButton"));
@@ -76,7 +76,7 @@ namespace Tests.Examples
         }
 
         [Fact]
-        public void Job6_MissingCooldownButtonIsLogged()
+        public void MissingCooldownButtonIsLogged()
         {
             var log = new List<string>();
             Application.LogCallback onLog = (message, stack, type) => log.Add(message);

@@ -44,7 +44,7 @@ namespace Tests.Framework
                 DataDir = Path.Combine(Path.GetTempPath(), "h-tests", Guid.NewGuid().ToString("N"));
                 Directory.CreateDirectory(DataDir);
             }
-            Stubs.NativeEnvironment.Set("H_DATA_DIR", DataDir);
+            NativeEnvironment.Set("H_DATA_DIR", DataDir);
             Debug.WriteToConsole = false;
             Log.Clear();
             Application.logMessageReceived -= OnLog;

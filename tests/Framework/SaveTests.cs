@@ -21,10 +21,10 @@ namespace Tests.Framework
         }
 
         [Theory]
-        [InlineData("offline", "online", "online")]
-        [InlineData("online", "offline", "online")]
-        [InlineData("online", "facebook", "facebook")]
-        [InlineData("facebook", "online", "facebook")]
+        [InlineData("facebook", "online", "facebook")] // a facebook id is kept
+        [InlineData("online", "facebook", "facebook")] // the other's facebook id is taken
+        [InlineData("online", "offline", "online")] // an online id is kept
+        [InlineData("offline", "online", "online")] // any other id takes the other's, unless offline
         [InlineData("", "offline", "")]
         public void MergeKeepsMoreSessionsAndTheHigherIdType(string own, string other, string merged)
         {

@@ -64,7 +64,7 @@ namespace UnityEngine
         private static bool IsInstalled(string package)
         {
             string list = Environment.GetEnvironmentVariable("ANDROID_INSTALLED_APPS") ?? "";
-            return list.Split(',').Select(p => p.Trim()).Contains(package);
+            return list.Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).Contains(package);
         }
     }
 

@@ -13,7 +13,7 @@ namespace H.Framework.CrossPromo
         /// <summary>
         /// Called when interstitial is shown
         /// </summary>
-        UnityAction onInterstitialShown = delegate { };
+        UnityAction onInterstitialShown;
 
         /// <summary>
         /// Restart Interstitial controller
@@ -127,6 +127,7 @@ namespace H.Framework.CrossPromo
 
                 if (isRestartInterstitialDisplayed)
                 {
+                    // Throws a NullReferenceException when no listener is assigned.
                     onInterstitialShown();
                 }
             }
@@ -157,6 +158,7 @@ namespace H.Framework.CrossPromo
             adDisplayed = HFramework.Ads.ShowInterstitialVideo();
             if (adDisplayed)
             {
+                // Same listener requirement as for the restart interstitial.
                 onInterstitialShown();
             }
         }

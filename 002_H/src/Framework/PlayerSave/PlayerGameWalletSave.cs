@@ -32,11 +32,6 @@ namespace H.Framework.PlayerSave
             get { return currencyAmount; }
         }
 
-        public long GameplayCurrency
-        {
-            get { return gameplayCurrency; }
-        }
-
         public override void AddCurrency(long amount)
         {
             gameplayCurrency += amount;

@@ -1,10 +1,10 @@
-// Stand-in support for the native analytics engine stand-in: .NET on Linux keeps its own copy of the
+// Test support for the native analytics engine stand-in: .NET on Linux keeps its own copy of the
 // environment, so a setting changed at run time (by a test) must also be given to the C library's copy,
 // which libhbi-wrapper-native reads (H_DATA_DIR, HBI_DATA_DIR, HBI_OUTBOX).
 using System;
 using System.Runtime.InteropServices;
 
-namespace Stubs
+namespace Tests
 {
     public static class NativeEnvironment
     {
