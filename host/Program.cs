@@ -4,10 +4,12 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 namespace Host
 {
@@ -16,7 +18,7 @@ namespace Host
         public const float FrameTime = 1f / 30f;
 
         /// <summary>Scene names in build order.</summary>
-        public static readonly string[] BuildScenes = { "Init", "Ski2D", "Example01", "Example02", "CooldownEffect" };
+        public static readonly string[] BuildScenes = { "Init", "Ski2D", "Example01", "Example02", "CooldownEffect", "Splash" };
 
         public static void Main(string[] args)
         {
@@ -91,11 +93,22 @@ namespace Host
                     EngineLoop.BeforeUpdate += press;
                     Step();
                     break;
+                case "show":
+                    Console.WriteLine("[Screen] time scale " + Time.timeScale.ToString(CultureInfo.InvariantCulture));
+                    foreach (Transform root in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null))
+                    {
+                        Show(root);
+                    }
+                    break;
+                case "focus":
+                    EngineLoop.ApplicationFocus(bool.Parse(words[1]));
+                    Step();
+                    break;
                 case "quit":
                     Application.Quit();
                     return false;
                 default:
-                    Console.WriteLine("[Host] commands: wait <s>, key <KeyCode>, tap [x y], hold left|right <s>, click <name>, quit");
+                    Console.WriteLine("[Host] commands: wait <s>, key <KeyCode>, tap [x y], hold left|right <s>, click <name>, show, focus false|true, quit");
                     break;
             }
             return true;
@@ -121,6 +134,31 @@ namespace Host
             Task frame = new Task(() => EngineLoop.Step(FrameTime));
             frame.RunSynchronously(MainThread.Scheduler);
             frame.GetAwaiter().GetResult();
+        }
+
+        /// <summary>Prints the object's active texts and, when a click can press it, its name; then its active children's.</summary>
+        private static void Show(Transform transform)
+        {
+            GameObject go = transform.gameObject;
+            foreach (Text text in go.GetComponents<Text>().Where(t => t.isActiveAndEnabled))
+            {
+                Console.WriteLine("[Screen] " + go.name + ": " + text.text);
+            }
+            foreach (TextMesh text in go.GetComponents<TextMesh>())
+            {
+                Console.WriteLine("[Screen] " + go.name + ": " + text.text);
+            }
+            if (go.GetComponents<Behaviour>().Any(handler => handler is IEventSystemHandler && handler.isActiveAndEnabled))
+            {
+                Console.WriteLine("[Screen] button " + go.name);
+            }
+            for (int i = 0; i < transform.childCount; i++)
+            {
+                if (transform.GetChild(i).gameObject.activeSelf)
+                {
+                    Show(transform.GetChild(i));
+                }
+            }
         }
 
         private static void OnSceneLoaded(Scene scene, LoadSceneMode mode)

@@ -135,6 +135,7 @@ namespace Host
             SkiPattern(slope, tree, new Vector3(-1.5f, -40f, 0f), middleGroup);
             SkiPattern(slope, stone, new Vector3(1.5f, -55f, 0f), middleGroup);
             SkiPattern(slope, crack, new Vector3(0f, -70f, 0f), middleGroup);
+            PlaceSkiExtras(slope, fight);
 
             foreach (GameObject root in new[] { hud, middleGroup, controllers, camera, player.gameObject, slope })
             {

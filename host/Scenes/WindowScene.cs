@@ -1,8 +1,10 @@
 // The first scene's windows, as its scene file would hold them: the windows module on the framework object with
 // its window prefabs (inactive templates under the framework object, their serialized fields set), and the
 // framework's HUD canvas with the pause button. Button presses reach the windows' public methods through the
-// buttons' onClick, wired as the inspector's persistent listeners would be (they follow each cloned window).
+// buttons' onClick, wired as the inspector's persistent listeners would be (they follow each cloned window); each
+// button plays the tap sounds.
 using System.Collections.Generic;
+using H.Common;
 using H.Framework.Windows;
 using H.Internal.Windows;
 using UnityEngine;
@@ -33,6 +35,7 @@ namespace Host
             var start = UiObject(pause, "StartButton");
             start.AddComponent<Image>();
             start.AddComponent<StartButton>();
+            start.AddComponent<DorraniaButtonSoundBehaviour>();
             start.SetActive(false);
             SetField(pause, "resumeFullScreenButton", start);
             var resume = UiObject(pause, "ResumeButton");
@@ -111,10 +114,11 @@ namespace Host
             ClickButton(go, opening, "OpenWindow");
         }
 
-        /// <summary>A Button whose onClick calls the target's public method, with a bool argument when it takes one.</summary>
+        /// <summary>A Button with the tap sounds whose onClick calls the target's public method, with a bool argument when it takes one.</summary>
         private static void ClickButton(GameObject go, Component target, string method, bool argument = false)
         {
             go.AddComponent<Button>();
+            go.AddComponent<DorraniaButtonSoundBehaviour>();
             var call = go.AddComponent<PersistentClick>();
             call.target = target;
             call.method = method;

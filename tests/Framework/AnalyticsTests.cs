@@ -72,7 +72,8 @@ namespace Tests.Framework
                 Assert.Equal((int)HCommon.GameplayInterface.GetScore(), paused["value"].GetInt32());
             }
 
-            GameObject.Find("Framework").SendMessage("OnApplicationFocus", true);
+            TestHost.Run("focus false");
+            TestHost.Run("focus true");
             Assert.Equal("launch", TestHost.Events("resume").Single()["st1"].GetString());
         }
 

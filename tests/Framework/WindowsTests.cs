@@ -256,24 +256,24 @@ namespace Tests.Framework
         [Fact]
         public void SplashLoadsTheGameAdditivelyAndHidesOnTheNextGameStart()
         {
-            TestHost.Start();
             var loads = new List<string>();
+            TestHost.Start("Splash", 0);
             SceneManager.sceneLoaded += (scene, mode) => loads.Add(scene.name + " " + mode);
-            var canvas = new GameObject("SplashCanvas", typeof(RectTransform), typeof(Canvas));
-            Object.DontDestroyOnLoad(canvas);
-            var splash = new GameObject("Splash", typeof(RectTransform));
-            splash.transform.SetParent(canvas.transform);
-            var animator = splash.AddComponent<StandaloneSplashScene>().GetComponent<Animator>();
-            TestHost.Frames(4);
-            Assert.Equal(new[] { "Ski2D Additive" }, loads);
+            TestHost.Frames(5);
+            Assert.Equal(new[] { "Splash Single", "Ski2D Additive" }, loads);
+            var animator = Find<Animator>("Splash");
             Assert.Equal("Idle", animator.PlayedStateName);
+            Assert.Empty(animator.Triggers);
 
+            TestHost.Run("click StartButton");
             HCommon.Game.RestartGame();
             TestHost.Frames(1);
             Assert.Equal(new[] { "Hide" }, animator.Triggers);
-            splash.GetComponent<StandaloneSplashScene>().OnAnimationEnded();
-            TestHost.Frames(1);
-            Assert.True(canvas == null);
+            TestHost.Run("wait 0.4");
+            Assert.NotNull(GameObject.Find("SplashCanvas"));
+            TestHost.Run("wait 0.2");
+            Assert.Null(GameObject.Find("SplashCanvas"));
+            Assert.True(HFramework.Windows.GetWindow<WindowPause>().IsStartingWindow);
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's player loop (stand-in only, driven by the host): one frame per Step.
+// Stand-in for the Unity engine's player loop (stand-in only, driven by the host): one frame per Step; the app focus messages.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -58,6 +58,20 @@ namespace UnityEngine
         {
             int frames = Math.Max(1, (int)Math.Round(seconds / step));
             for (int i = 0; i < frames && !Application.QuitRequested; i++) Step(step);
+        }
+
+        /// <summary>The app goes to the background (false) or comes back (true): OnApplicationFocus and OnApplicationPause
+        /// to the active and enabled components, in Unity's order (focus lost before the pause, the unpause before focus).</summary>
+        public static void ApplicationFocus(bool focus)
+        {
+            Component[] all = GameObject.All.Where(g => g.activeInHierarchy).SelectMany(g => g.components).ToArray();
+            foreach (string message in focus ? new[] { "OnApplicationPause", "OnApplicationFocus" } : new[] { "OnApplicationFocus", "OnApplicationPause" })
+            {
+                foreach (Component c in all.Where(Alive))
+                {
+                    Lifecycle.Call(c, message, new object[] { message == "OnApplicationFocus" ? focus : !focus });
+                }
+            }
         }
 
         /// <summary>Destroys every object at once; clears scenes (and sceneLoaded handlers), time, input, quit flag (between tests).</summary>

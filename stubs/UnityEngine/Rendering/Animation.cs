@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine API (UnityEngine.Animator, ParticleSystem): they record what was asked of them
-// (state played and its normalized time, triggers, speed; particles emitted); nothing is animated or drawn.
+// (state played and its normalized time, triggers, speed; particles emitted); nothing is animated or drawn. An
+// animator given a clip's end event for a trigger sends that event to its object when the clip has run.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -12,6 +13,12 @@ namespace UnityEngine
 
         /// <summary>Stand-in: every trigger set, in order.</summary>
         public readonly List<string> Triggers = new List<string>();
+
+        /// <summary>Stand-in: the clip a trigger plays, as the controller holds it: trigger -> (clip seconds, end event).</summary>
+        public readonly Dictionary<string, KeyValuePair<float, string>> ClipEndEvents = new Dictionary<string, KeyValuePair<float, string>>();
+
+        private float clipLeft;
+        private string clipEndEvent;
 
         public float speed { get; set; } = 1f;
 
@@ -37,7 +44,26 @@ namespace UnityEngine
             PlayedNormalizedTime = normalizedTime;
         }
 
-        public void SetTrigger(string name) { Triggers.Add(name); }
+        public void SetTrigger(string name)
+        {
+            Triggers.Add(name);
+            if (ClipEndEvents.TryGetValue(name, out KeyValuePair<float, string> clip))
+            {
+                clipLeft = clip.Key;
+                clipEndEvent = clip.Value;
+            }
+        }
+
+        /// <summary>Runs the triggered clip's time; at its end sends its event to the object, as an animation event does.</summary>
+        private void Update()
+        {
+            if (clipEndEvent != null && (clipLeft -= Time.deltaTime * speed) <= 0f)
+            {
+                string message = clipEndEvent;
+                clipEndEvent = null;
+                SendMessage(message);
+            }
+        }
     }
 
     public class ParticleSystem : Component
