@@ -12,6 +12,7 @@ using H.Games.Ski2D.Prefabs;
 using H.Internal.Windows;
 using Tests.Framework;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Tests.Games
@@ -133,10 +134,11 @@ namespace Tests.Games
         [InlineData("Stone")]
         [InlineData("Crack")]
         [InlineData("Wall")]
-        public void CrashEndsTheRunAndTheResultShowsTheSavedBestScore(string obstacle)
+        public void CrashEndsTheRunTheResultShowsTheSavedBestScoreAndAContinueGetsTheSkierUp(string obstacle)
         {
             PlayerBehaviour player = Ski.Play(15);
             Rigidbody2D body = player.GetComponent<Rigidbody2D>();
+            player.transform.position = new Vector3(obstacle == "Wall" ? 4f : 0f, player.transform.position.y, 0f);
             Ski.Put(obstacle, player.transform.position);
             TestHost.Frames(2);
 
@@ -151,8 +153,43 @@ namespace Tests.Games
             float score = HCommon.GameplayInterface.GetScore();
             Assert.True(score > 0);
             Assert.NotNull(HFramework.Windows.GetWindow<WindowResult>());
+
+            float x = player.GetComponent<CharacterCollisionController>().collisionPoint.x;
+            TestHost.Frames(30);
+            HCommon.Game.ContinueGame();
+            TestHost.Frames(30);
+            Transform view = player.transform.Find("View");
+            Assert.False(player.IsDead || player.transform.Find("HitStars").gameObject.activeSelf);
+            Assert.Equal(Mathf.Clamp(x, -3.5f, 3.5f), player.transform.position.x);
+            Assert.Equal(2, view.GetComponentsInChildren<SkiBehaviour>().Length);
+            Assert.True(view.localPosition == Vector3.zero && view.rotation == Quaternion.LookRotation(body.velocity, player.transform.right));
+            Assert.InRange(body.velocity.y, -9f, -3f);
+            Assert.Equal((0f, 0.05f), (body.drag, body.angularDrag));
             TestHost.Restart();
             Assert.Equal(score, HCommon.Save.GetLocalGameSave<SkiGameSaveData>().GetBestScore());
+        }
+
+        [Fact]
+        public void ContinueGetsTheSkierGoingWithItsScoreAndTheNextCrashLosesForGood()
+        {
+            PlayerBehaviour player = Ski.Play(15);
+            Ski.Put("Tree", player.transform.position);
+            TestHost.Frames(2);
+            float score = HCommon.GameplayInterface.GetScore();
+            TestHost.Run("click ContinueButton");
+            TestHost.Run("wait 3.5");
+            Assert.Null(HFramework.Windows.GetWindow<WindowResult>());
+            Assert.InRange(HCommon.GameplayInterface.GetScore(), score + 1f, score + 40f);
+            Assert.Equal(HCommon.GameplayInterface.GetScore().ToString(), GameObject.Find("ScoreText").GetComponent<Text>().text);
+            TestHost.Run("tap");
+            Assert.Equal(MovementType.MoveLeft, player.movement.movementType);
+
+            Ski.Put("Stone", player.transform.position);
+            TestHost.Frames(2);
+            Assert.NotNull(HFramework.Windows.GetWindow<WindowResult>());
+            Assert.Null(GameObject.Find("ContinueButton"));
+            Assert.NotNull(GameObject.Find("ShareButton"));
+            Assert.Equal(HCommon.GameplayInterface.GetScore(), HCommon.Save.GetLocalGameSave<SkiGameSaveData>().GetBestScore());
         }
 
         [Fact]
@@ -166,7 +203,14 @@ namespace Tests.Games
             Assert.StartsWith("Fight", player.transform.parent.name);
             Assert.Same(player.transform.parent, enemy.transform.parent);
             Assert.True(player.GetComponent<Rigidbody2D>() == null && enemy.GetComponent<Rigidbody2D>() == null);
+            Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "Fight(Clone)");
             Assert.NotNull(HFramework.Windows.GetWindow<WindowResult>());
+
+            HCommon.Game.ContinueGame();
+            TestHost.Frames(2);
+            Assert.True(player.transform.parent == null && enemy == null);
+            Assert.DoesNotContain(Object.FindObjectsOfType<Transform>(), t => t.name == "Fight(Clone)");
+            Assert.True(player.GetComponent<Rigidbody2D>().velocity.y < 0);
         }
     }
 }

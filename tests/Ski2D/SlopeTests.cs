@@ -39,10 +39,16 @@ namespace Tests.Games
             GameObject coinPrefab = ScoreController.GetInstance().coinPrefab;
             Transform group = prefabs.CurrentMiddleGroup.transform;
             long coins = HCommon.Save.GetGameWallet().currencyAmount;
+            Text counter = GameObject.Find("Coins").GetComponent<Text>();
+            Assert.Equal(coins.ToString(), counter.text);
+            Sprite icon = Sprite.Create(null, new Rect(), Vector2.zero);
+            Host.Scenes.SetField(HCommon.Config.GetGameConfig().EconomyConfig, "softCurrencyIcon", icon);
             Assert.False(GameSoundPlays());
             GameObject coin = prefabs.SpawnObject(coinPrefab, group, player.transform.position + new Vector3(0f, -0.6f, 0f));
             TestHost.Frames(4);
             Assert.Equal(coins + 1, HCommon.Save.GetGameWallet().currencyAmount);
+            Assert.Equal((coins + 1).ToString(), counter.text);
+            Assert.Same(icon, GameObject.Find("CoinCounter").GetComponent<Image>().sprite);
             Assert.True(GameSoundPlays());
             Assert.Same(GameplayCamera.GetInstance().transform, coin.transform.parent);
             TestHost.Frames(40);
@@ -52,8 +58,11 @@ namespace Tests.Games
             TestHost.Frames(4);
             Assert.Equal(coins + 2, HCommon.Save.GetGameWallet().currencyAmount);
 
+            TestHost.Frames(40);
             Ski.Put("Tree", new Vector3(0f, -100f, 0f));
             Ski.Put("BonusGate", new Vector3(2f, -100f, 0f));
+            Assert.Same(coin, prefabs.SpawnObject(coinPrefab, group, new Vector3(-6f, -110f, 0f)));
+            Assert.Equal(-3.5f, coin.transform.position.x);
             GameObject overTree = prefabs.SpawnObject(coinPrefab, group, new Vector3(0f, -100f, 0f));
             GameObject overGate = prefabs.SpawnObject(coinPrefab, group, new Vector3(2f, -100f, 0f));
             GameObject outside = prefabs.SpawnObject(coinPrefab, group, new Vector3(6f, -110f, 0f));
@@ -61,6 +70,24 @@ namespace Tests.Games
             Assert.False(overTree.activeSelf);
             Assert.True(overGate.activeSelf);
             Assert.Equal(3.5f, outside.transform.position.x);
+        }
+
+        [Fact]
+        public void RespawnPlowRemovesTheUnmarkedObjectsInViewOnly()
+        {
+            PlayerBehaviour player = Ski.Play(15);
+            Vector3 at = player.transform.position;
+            Ski.Put("Crack", at);
+            TestHost.Frames(2);
+            GameObject gate = Ski.Put("BonusGate", at + new Vector3(2f, -5f, 0f));
+            GameObject tree = Ski.Put("Tree", at + new Vector3(-2f, -5f, 0f));
+            GameObject below = Ski.Put("Tree", at + new Vector3(0f, -20f, 0f));
+            GameplayPrefabs prefabs = GameplayPrefabs.GetInstance();
+            GameObject coin = prefabs.SpawnObject(ScoreController.GetInstance().coinPrefab, prefabs.CurrentMiddleGroup.transform, at + new Vector3(0f, -8f, 0f));
+            HCommon.Game.ContinueGame();
+            TestHost.Frames(1);
+            Assert.True(gate.activeSelf && tree == null && below != null);
+            Assert.True(coin != null && !coin.activeSelf);
         }
 
         [Fact]

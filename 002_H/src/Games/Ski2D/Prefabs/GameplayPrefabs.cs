@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using H.Games.Ski2D.Auxiliaries;
+using H.Games.Ski2D.Gameplay.Colliders;
 using H.Games.Ski2D.Gameplay.Colliders.Groups;
 using UnityEngine;
 
@@ -18,7 +19,7 @@ namespace H.Games.Ski2D.Prefabs
 
         /// <summary>
         /// Spawns the prefab at the position under the parent (the scene root when null), taking
-        /// a stored one of the prefab when there is one.
+        /// a stored one of the prefab when there is one; a stored one runs its colliders' start again.
         /// </summary>
         public GameObject SpawnObject(GameObject prefab, Transform parent, Vector3 position)
         {
@@ -29,6 +30,11 @@ namespace H.Games.Ski2D.Prefabs
                 stored.transform.SetParent(parent);
                 stored.transform.position = position;
                 stored.SetActive(true);
+                foreach (BasicCollider basicCollider in stored.GetComponentsInChildren<BasicCollider>())
+                {
+                    basicCollider.StartFromPool();
+                }
+
                 return stored;
             }
 

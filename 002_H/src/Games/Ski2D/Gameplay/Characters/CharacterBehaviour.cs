@@ -1,3 +1,4 @@
+using H.Games.Ski2D.Enums;
 using H.Games.Ski2D.Gameplay.Colliders;
 using H.Games.Ski2D.UserInterface;
 using UnityEngine;
@@ -16,6 +17,10 @@ namespace H.Games.Ski2D.Gameplay.Characters
         public CharacterMovement movement;
 
         protected GameplayUIController uiController;
+
+        private Transform startingParent;
+        private float startingDrag;
+        private float startingAngularDrag;
 
         public bool IsDead { get; set; }
 
@@ -40,6 +45,36 @@ namespace H.Games.Ski2D.Gameplay.Characters
             this.movement = this.GetComponent<CharacterMovement>();
             this.movement.Prepare(this);
             this.view.Prepare(this.gameObject);
+            this.startingParent = this.transform.parent;
+            this.startingDrag = this.GetComponent<Rigidbody2D>().drag;
+            this.startingAngularDrag = this.GetComponent<Rigidbody2D>().angularDrag;
+        }
+
+        /// <summary>
+        /// Gets a crashed skier back up at the position: out of any fight, standing on its skis,
+        /// its body back in physics with its starting drag (a stone changes it), moving straight
+        /// downhill from the low end of its speed range until it steers.
+        /// </summary>
+        public void Respawn(Vector3 position)
+        {
+            this.transform.SetParent(this.startingParent);
+            this.transform.position = position;
+            this.view.StandUp();
+            Rigidbody2D body = this.GetComponent<Rigidbody2D>();
+            if (body == null)
+            {
+                // A fight took the body out of physics; the slope is seen from above, so no gravity.
+                body = this.gameObject.AddComponent<Rigidbody2D>();
+                body.gravityScale = 0f;
+                this.movement.Prepare(this);
+                this.view.Prepare(this.gameObject);
+            }
+
+            body.drag = this.startingDrag;
+            body.angularDrag = this.startingAngularDrag;
+            body.velocity = new Vector2(0f, -this.movement.verticalSpeedRange.Min);
+            this.movement.movementType = MovementType.Forward;
+            this.IsDead = false;
         }
 
         protected void StartMoving()

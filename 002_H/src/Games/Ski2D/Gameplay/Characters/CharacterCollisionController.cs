@@ -147,11 +147,14 @@ namespace H.Games.Ski2D.Gameplay.Characters
         /// <param name="otherCharacter">Character which was collided.</param>
         private void ProcessCharacterCollision(GameObject otherCharacter)
         {
-            // Both characters usually run this handler, and PlayFightEffect reparents both into
-            // one fight object and removes their rigidbodies.
+            // Both characters usually run this handler; the first, while the other is not dead yet,
+            // reparents both into one fight object and removes their rigidbodies.
             characterBehaviour.StopCharacter();
             characterBehaviour.view.Fall();
-            characterBehaviour.view.PlayFightEffect(otherCharacter);
+            if (!otherCharacter.GetComponent<CharacterBehaviour>().IsDead)
+            {
+                characterBehaviour.view.PlayFightEffect(otherCharacter);
+            }
         }
         #endregion
 

@@ -41,6 +41,8 @@ namespace H.Games.Ski2D.Gameplay.Characters
 
         private Rigidbody2D characterRigidbody;
         private CharacterMovement characterMovement;
+        private SkiBehaviour[] skis;
+        private Vector3 viewPosition;
 
         /// <summary>
         /// Prepare is using for prepare component's fields.
@@ -54,6 +56,23 @@ namespace H.Games.Ski2D.Gameplay.Characters
             this.characterBehaviour = characterGameObject.GetComponent<CharacterBehaviour>();
             this.characterRigidbody = characterGameObject.GetComponent<Rigidbody2D>();
             this.characterMovement = characterGameObject.GetComponent<CharacterMovement>();
+            this.skis = characterGameObject.GetComponentsInChildren<SkiBehaviour>();
+            this.viewPosition = this.view.transform.localPosition;
+        }
+
+        /// <summary>
+        /// Gets the character back up after a crash: skis back on, hit stars hidden and the view
+        /// back in its place (a crack moves it); the view faces the velocity on its next update.
+        /// </summary>
+        public void StandUp()
+        {
+            foreach (var ski in this.skis)
+            {
+                ski.Connect();
+            }
+
+            this.hitStars.SetActive(false);
+            this.view.transform.localPosition = this.viewPosition;
         }
 
         /// <summary>

@@ -36,6 +36,15 @@ namespace H.Games.Ski2D.Gameplay.Colliders
         {
         }
 
+        /// <summary>
+        /// Runs the start of an object that GameplayPrefabs takes back out of its pool, as Start
+        /// does for a new one.
+        /// </summary>
+        public void StartFromPool()
+        {
+            this.OnStart();
+        }
+
         public void StoreInPool()
         {
             GameplayPrefabs.GetInstance().StoreObject(this.gameObject);

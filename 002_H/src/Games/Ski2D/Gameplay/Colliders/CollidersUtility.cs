@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using H.Games.Ski2D.Gameplay.Characters;
 using H.Games.Ski2D.Gameplay.Characters.Player;
+using H.Games.Ski2D.Gameplay.Colliders.Groups;
 using H.Games.Ski2D.Gameplay.Colliders.Specials;
 using UnityEngine;
 
@@ -88,6 +89,29 @@ namespace H.Games.Ski2D.Gameplay.Colliders
                 if (otherCollider != null && otherCollider.canBeDestroyedOnSpawning)
                 {
                     DestroyOrStoreInPool(other);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The respawn plow: removes the active objects of the slope's collider groups that lie
+        /// from the bottom to the top height (obstacles, coins, enemies and their fights), except
+        /// the ones marked NotDestroyableOnRespawnPlow.
+        /// </summary>
+        public static void RespawnPlow(float bottom, float top)
+        {
+            foreach (ColliderGroupBase group in Object.FindObjectsOfType<ColliderGroupBase>())
+            {
+                for (int i = group.transform.childCount - 1; i >= 0; i--)
+                {
+                    GameObject child = group.transform.GetChild(i).gameObject;
+                    float y = child.transform.position.y;
+                    if (child.activeSelf && y >= bottom && y <= top && child.GetComponent<NotDestroyableOnRespawnPlow>() == null)
+                    {
+                        // Off at once, so the skier does not touch it before the end of the frame.
+                        child.SetActive(false);
+                        DestroyOrStoreInPool(child);
+                    }
                 }
             }
         }

@@ -15,6 +15,19 @@ namespace H.Games.Ski2D.Gameplay.Characters.Player.Items
         [SerializeField] private float disconnectedForceValue;
         [SerializeField] private float forceDrag;
 
+        private Transform connectedParent;
+        private Vector3 connectedPosition;
+        private Quaternion connectedRotation;
+        private int connectedLayer;
+
+        private void Awake()
+        {
+            this.connectedParent = this.transform.parent;
+            this.connectedPosition = this.transform.localPosition;
+            this.connectedRotation = this.transform.localRotation;
+            this.connectedLayer = this.gameObject.layer;
+        }
+
         /// <summary>
         /// Method is using for disconnect ski from character.
         /// </summary>
@@ -43,6 +56,24 @@ namespace H.Games.Ski2D.Gameplay.Characters.Player.Items
             // The Ski layer is applied to the ski and its children, and that layer decides which
             // objects the new collider can touch.
             this.gameObject.SetLayerInChildren(LayerMask.NameToLayer(LayersManager.layers[LayersType.Ski]));
+        }
+
+        /// <summary>
+        /// Puts a disconnected ski back on the character as it was before, without its physics.
+        /// </summary>
+        public void Connect()
+        {
+            if (this.transform.parent == this.connectedParent)
+            {
+                return;
+            }
+
+            this.transform.SetParent(this.connectedParent);
+            this.transform.localPosition = this.connectedPosition;
+            this.transform.localRotation = this.connectedRotation;
+            Destroy(this.GetComponent<Rigidbody2D>());
+            Destroy(this.GetComponent<BoxCollider2D>());
+            this.gameObject.SetLayerInChildren(this.connectedLayer);
         }
     }
 }
