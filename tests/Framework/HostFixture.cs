@@ -44,6 +44,9 @@ namespace Tests.Framework
                 DataDir = Path.Combine(Path.GetTempPath(), "h-tests", Guid.NewGuid().ToString("N"));
                 Directory.CreateDirectory(DataDir);
             }
+            // The old world's HBI Analytics logs its shutdown from its finalizer: let that run before the new log starts.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             NativeEnvironment.Set("H_DATA_DIR", DataDir);
             Debug.WriteToConsole = false;
             Log.Clear();
