@@ -16,7 +16,7 @@ using Xunit;
 
 namespace Tests.Common
 {
-    /// <summary>Downloaded sprites, opening another app, and the gradient UI helpers.</summary>
+    /// <summary>Downloaded sprites, opening another app, the gradient UI helpers, and timestamps.</summary>
     public class SpritesAppsGradientsTests
     {
         public SpritesAppsGradientsTests()
@@ -111,10 +111,27 @@ namespace Tests.Common
             slider.value = 1f;
             Assert.Equal(new Vector4(1, 2, 3, 4), fillImage.material.GetVector("_GradientOffsets"));
 
-            var window = new GameObject("Window").AddComponent<WindowGradientHelper>();
-            Assert.Equal(new Vector4(0, 0, 1, 1), window.material.GetVector("_UVRanges"));
-            window.sprite = Sprite.Create(new Texture2D(4, 4), new Rect(1, 2, 2, 2), new Vector2(0.5f, 0.5f));
-            Assert.Equal(new Vector4(0.25f, 0.5f, 0.5f, 0.5f), window.material.GetVector("_UVRanges"));
+            // Two windows share one material, as set in the inspector.
+            Material shared = new Material();
+            var windows = new WindowGradientHelper[2];
+            for (int i = 0; i < windows.Length; i++)
+            {
+                var windowObject = new GameObject("Window");
+                windowObject.SetActive(false);
+                windows[i] = windowObject.AddComponent<WindowGradientHelper>();
+                windows[i].material = shared;
+                windowObject.SetActive(true);
+            }
+            Assert.Equal(new Vector4(0, 0, 1, 1), windows[0].material.GetVector("_UVRanges"));
+            windows[0].sprite = Sprite.Create(new Texture2D(4, 4), new Rect(1, 2, 2, 2), new Vector2(0.5f, 0.5f));
+            Assert.Equal(new Vector4(0.25f, 0.5f, 0.5f, 0.5f), windows[0].material.GetVector("_UVRanges"));
+            Assert.Equal(new Vector4(0, 0, 1, 1), windows[1].material.GetVector("_UVRanges"));
+        }
+
+        [Fact]
+        public void TimestampsAreSecondsSinceTheEpoch()
+        {
+            Assert.Equal(new DateTime(2023, 11, 14, 22, 13, 20), TimeConverter.GetDate(1700000000));
         }
     }
 }

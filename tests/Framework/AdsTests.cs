@@ -55,6 +55,19 @@ namespace Tests.Framework
         }
 
         [Fact]
+        public void VungleAdAskedForBeforeItsFirstLoadPlaysTheIOSPlacementOnIOS()
+        {
+            TestHost.Start();
+            Application.platform = RuntimePlatform.IPhonePlayer;
+            VungleAdsService vungle = Object.FindObjectOfType<VungleAdsService>();
+            Assert.False(vungle.IsReady);
+            vungle.ShowRewardedVideo();
+            EngineLoop.Run(1.5f);
+            Assert.True(vungle.IsPlayingAd);
+            Assert.Contains("[Log] [Vungle] playing ad REWARDED-IOS", TestHost.Log);
+        }
+
+        [Fact]
         public void InterstitialsPlayAsAdsWithTheirPlacement()
         {
             StartWithAdsLoaded();

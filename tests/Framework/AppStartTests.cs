@@ -42,10 +42,13 @@ namespace Tests.Framework
             Assert.Null(HFramework.Config.GetConfig<GameHubConfig>());
             Assert.Contains("[Error] Config of type: GameHubConfig not found.", TestHost.Log);
 
-            // The copy of the missing game config is refused, so the current game stays.
-            Assert.Throws<System.ArgumentException>(() => HCommon.Config.SetupCurrentGameConfig("Nope"));
+            // A missing game config is logged and the current game stays.
+            Assert.False(HCommon.Config.SetupCurrentGameConfig("Nope"));
             Assert.Contains("[Error] GameConfig with gameName: Nope not found.", TestHost.Log);
             Assert.Equal("Ski2D", HCommon.Config.GetGameConfig().GameName);
+            Assert.Null(HFramework.Config.GetGameConfig<GameConfig>("Nope"));
+            Assert.Null(HFramework.Config.GetConfig<RemoteConfig>("Nope"));
+            Assert.Contains("[Error] Config with configID: Nope not found.", TestHost.Log);
         }
     }
 }

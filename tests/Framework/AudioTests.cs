@@ -86,5 +86,22 @@ namespace Tests.Framework
             Assert.False(HCommon.Audio.GetAudioComponent(AudioToggleMode.Music));
             Assert.Equal("SFX", mixer.CurrentSnapshot.name);
         }
+
+        [Fact]
+        public void AModuleInASceneWithoutAServiceAddsOneThatPlays()
+        {
+            TestHost.Start();
+            Object.Destroy(GameObject.Find("AudioService"));
+            TestHost.Frames(1);
+            AudioModule module = new GameObject("Audio").AddComponent<AudioModule>();
+            AudioClip clip = AudioClip.Create("blank", 4410, 1, 44100, false);
+            Assert.True(module.PlayMusic(clip).isPlaying);
+            Assert.True(module.PlaySFX(clip, 1f).isPlaying);
+            int changes = 0;
+            module.OnChange += () => changes++;
+            module.SetModeValue(AudioToggleMode.Music, false);
+            TestHost.Frames(1);
+            Assert.Equal(1, changes);
+        }
     }
 }

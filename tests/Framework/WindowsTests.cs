@@ -144,6 +144,13 @@ namespace Tests.Framework
             TestHost.Run("wait 1");
             Assert.InRange(Find<Image>("Fill").fillAmount, 0.6f, 0.75f);
 
+            // A skipped ad earns no continue.
+            Vungle.CompletedView = false;
+            TestHost.Run("click ContinueButton");
+            TestHost.Run("wait 3.5");
+            Assert.NotNull(HFramework.Windows.GetWindow<WindowResult>());
+            Vungle.CompletedView = true;
+
             TestHost.Run("click ContinueButton");
             TestHost.Run("wait 3.5");
             Assert.Null(HFramework.Windows.GetWindow<WindowResult>());
@@ -193,7 +200,7 @@ namespace Tests.Framework
             Lose();
             TestHost.Run("click LeaderboardsButton");
             Assert.Equal(WindowType.InGameLeaderboards, HFramework.Windows.GetTopWindow().Type);
-            Assert.Equal(new[] { "options_clicked/menu", "rank_clicked/pause", "rank_clicked/menu", "rank_clicked/game_end" },
+            Assert.Equal(new[] { "options_clicked/menu", "rank_clicked/menu", "rank_clicked/pause", "rank_clicked/game_end" },
                 Events(log).Where(e => e.StartsWith("options") || e.StartsWith("rank")));
         }
         [Fact]

@@ -117,12 +117,12 @@ namespace Tests.Games
             movement.movementType = MovementType.MoveLeft;
             body.velocity = new Vector2(2f, -6f);
             TestHost.Frames(1);
-            Assert.Equal(-6.02f, body.velocity.y, 3);
+            Assert.Equal(-6.03f, body.velocity.y, 3);
 
             movement.SetBoost(false);
             body.velocity = new Vector2(2f, -6f);
             TestHost.Frames(1);
-            Assert.Equal(-6.03f * 0.98f, body.velocity.y, 3);
+            Assert.Equal(-6.02f * 0.98f, body.velocity.y, 3);
 
             body.velocity = new Vector2(2f, -3f);
             TestHost.Frames(1);

@@ -50,8 +50,13 @@ namespace Tests.Games
             Assert.Equal((coins + 1).ToString(), counter.text);
             Assert.Same(icon, GameObject.Find("CoinCounter").GetComponent<Image>().sprite);
             Assert.True(GameSoundPlays());
-            Assert.Same(GameplayCamera.GetInstance().transform, coin.transform.parent);
-            TestHost.Frames(40);
+            Transform camera = GameplayCamera.GetInstance().transform;
+            Assert.Same(camera, coin.transform.parent);
+            // The coin flies beyond the top right corner by 30% of the screen width.
+            TestHost.Frames(33);
+            Vector3 corner = camera.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(Screen.width * 1.3f, Screen.height + Screen.width * 0.3f, -camera.position.z));
+            Assert.Equal(camera.InverseTransformPoint(corner), coin.transform.localPosition);
+            TestHost.Frames(7);
             Assert.False(coin.activeSelf);
 
             Assert.Same(coin, prefabs.SpawnObject(coinPrefab, group, player.transform.position + new Vector3(0f, -0.6f, 0f)));
@@ -179,6 +184,12 @@ namespace Tests.Games
             map.mapSizeFactor = 1.5f;
             map.CalculateOffsets();
             Assert.Equal(6.75f, map.RightMapBorder, 3);
+
+            // Without a player the offsets wait for one.
+            Object.Destroy(player.gameObject);
+            TestHost.Frames(1);
+            map.CalculateOffsets();
+            Assert.Equal(0f, map.TopOfCameraView);
         }
 
         [Fact]

@@ -147,7 +147,7 @@ namespace H.Common
 
                 if (idType != AnalyticsConst.VALUE_ONLINE_ID)
                 {
-                    idType = saveData.IDType != AnalyticsConst.VALUE_OFFLINE_ID
+                    idType = !string.IsNullOrEmpty(saveData.IDType) && saveData.IDType != AnalyticsConst.VALUE_OFFLINE_ID
                         ? saveData.IDType : idType;
                 }
             }

@@ -17,6 +17,8 @@ namespace UnityEngine.EventSystems
 
     public abstract class UIBehaviour : MonoBehaviour
     {
+        protected virtual void Awake() { }
+
         protected virtual void OnEnable() { }
 
         public virtual bool IsActive() { return isActiveAndEnabled; }

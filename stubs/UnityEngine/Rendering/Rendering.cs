@@ -12,6 +12,13 @@ namespace UnityEngine
         /// <summary>Stand-in: a material with no shader (there is no renderer).</summary>
         public Material() { }
 
+        /// <summary>A copy of the source's values.</summary>
+        public Material(Material source)
+        {
+            floats = new Dictionary<string, float>(source.floats);
+            vectors = new Dictionary<string, Vector4>(source.vectors);
+        }
+
         public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
         public float GetFloat(string propertyName) { return floats.TryGetValue(propertyName, out float v) ? v : 0f; }
         public void SetVector(string propertyName, Vector4 value) { vectors[propertyName] = value; }

@@ -35,9 +35,11 @@ namespace H.Common.Utils
                 WWW localDownloadingProcess = new WWW("file://" + filePath);
                 yield return localDownloadingProcess;
 
-                if (string.IsNullOrEmpty(localDownloadingProcess.error) && localDownloadingProcess.texture != null)
+                // Each read of texture makes a new one, so it is read once.
+                Texture2D localTexture = string.IsNullOrEmpty(localDownloadingProcess.error) ? localDownloadingProcess.texture : null;
+                if (localTexture != null)
                 {
-                    Sprite localProfilePicture = CreateSpriteFromTexture(localDownloadingProcess.texture);
+                    Sprite localProfilePicture = CreateSpriteFromTexture(localTexture);
                     onSpriteFetched(localProfilePicture);
                     yield break;
                 }
@@ -46,16 +48,17 @@ namespace H.Common.Utils
             WWW downloadingProcess = new WWW(url);
             yield return downloadingProcess;
 
-            if (string.IsNullOrEmpty(downloadingProcess.error) && downloadingProcess.texture != null)
+            Texture2D texture = string.IsNullOrEmpty(downloadingProcess.error) ? downloadingProcess.texture : null;
+            if (texture != null)
             {
-                Sprite profilePicture = CreateSpriteFromTexture(downloadingProcess.texture);
+                Sprite profilePicture = CreateSpriteFromTexture(texture);
                 // The callback runs before the cache write, so a failed write never holds back the
                 // sprite.
                 onSpriteFetched(profilePicture);
 
                 if (useCache)
                 {
-                    SaveTextureInLocalData(downloadingProcess.texture, filePath);
+                    SaveTextureInLocalData(texture, filePath);
                 }
             }
         }

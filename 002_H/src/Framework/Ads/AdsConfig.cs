@@ -13,9 +13,8 @@ namespace H.Framework.Ads
         {
             get
             {
-                // The Android ID is returned on every platform; the iOS field is stored but never
-                // read here.
-                return androidAdsId;
+                // The iOS ID is returned on iOS, and the Android ID on every other platform.
+                return Application.platform == RuntimePlatform.IPhonePlayer ? iOSAdsId : androidAdsId;
             }
         }
 

@@ -10,6 +10,7 @@ namespace H.Framework.Ads
         private bool isPlaying = false;
         private bool isConfigured = false;
         private bool isInitialized = false;
+        private Coroutine firstLoad;
 
         #region IADSService
         public UnityAction<Common.Ads.AdsResult, string> OnAdFinish
@@ -100,7 +101,7 @@ namespace H.Framework.Ads
         {
             isInitialized = true;
             // Ads are loaded only after the SDK reports initialization, with a one second delay.
-            StartCoroutine(RefreshNextAdCoroutine());
+            firstLoad = StartCoroutine(RefreshNextAdCoroutine());
         } 
         private IEnumerator RefreshNextAdCoroutine()
         {
@@ -135,13 +136,14 @@ namespace H.Framework.Ads
         private IEnumerator TryShowRewardedVideo()
         {
             yield return null;
-            // Waits for the SDK's init event, not just the init request, before checking
-            // readiness.
+            // Waits for the SDK's init event, not just the init request, and for the first load
+            // after it, before checking readiness.
             while (!isInitialized)
             {
                 TryInitialize();
                 yield return null;
             }
+            yield return firstLoad;
             if (IsReady)
             {
                 StartRewardedVideo();
@@ -211,6 +213,7 @@ namespace H.Framework.Ads
                 TryInitialize();
                 yield return null;
             }
+            yield return firstLoad;
             if (IsReadyInterstitial)
             {
                 StartInterstitialVideo();

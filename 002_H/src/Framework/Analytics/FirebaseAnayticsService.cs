@@ -21,7 +21,7 @@ namespace H.Framework.Analytics
             // The copy keeps nulls; they are dropped below when parameters are built.
             var clonedDict = eventData.ToDictionary(d => d.Key, d => d.Value == null ? null : d.Value);
             // Price is sent as whole cents, e.g. 199 for a price of 1.99.
-            clonedDict.Add("price", cents);
+            clonedDict["price"] = cents;
             Parameter[] parametersArray = GetAsParametersArray(clonedDict);
 
             FirebaseAnalytics.LogEvent("monetization", parametersArray);

@@ -31,7 +31,7 @@ namespace H.Framework.Audio
             if (audioService == null)
             {
                 // An added service has no inspector references, so its prefabs, mixers and
-                // snapshots stay unset.
+                // snapshots stay unset; it plays on plain sources.
                 audioService = gameObject.AddComponent<AudioService>();
             }
         }

@@ -18,7 +18,7 @@ namespace H.Framework.Audio
             this.sfxSourcePrefab = sfxSourcePrefab;
             this.container = container;
             // The music source is created once and reused for every track.
-            musicAudioSource = GameObject.Instantiate(musicSourcePrefab, container);
+            musicAudioSource = InstantiateSource(musicSourcePrefab);
         }
         public void PlaySFX(AudioClip clip)
         {
@@ -70,9 +70,22 @@ namespace H.Framework.Audio
         }
         private AudioSource InstantiateSFXAudioSource()
         {
-            var audioSource = GameObject.Instantiate(sfxSourcePrefab, container);
+            var audioSource = InstantiateSource(sfxSourcePrefab);
             audioSourcePool.Add(audioSource);
             return audioSource;
+        }
+        /// <summary>
+        /// A service added at run time has no prefabs, so it plays on plain sources.
+        /// </summary>
+        private AudioSource InstantiateSource(AudioSource prefab)
+        {
+            if (prefab == null)
+            {
+                var source = new GameObject("AudioSource");
+                source.transform.SetParent(container);
+                return source.AddComponent<AudioSource>();
+            }
+            return GameObject.Instantiate(prefab, container);
         }
     }
 }

@@ -133,29 +133,30 @@ namespace H.Framework.Audio
         {
             // Waits a frame, so OnChange fires one frame after the setting changes.
             yield return 0;
-            // Master off overrides both channel switches.
+            // Master off overrides both channel switches. A service added at run time has no
+            // snapshots to move to.
             if (audioSwitch.audioEnabled)
             {
                 if (audioSwitch.sfxEnabled && audioSwitch.musicEnabled)
                 {
-                    both.TransitionTo(transitionDuration);
+                    both?.TransitionTo(transitionDuration);
                 }
                 else if (audioSwitch.sfxEnabled && !audioSwitch.musicEnabled)
                 {
-                    sfx.TransitionTo(transitionDuration);
+                    sfx?.TransitionTo(transitionDuration);
                 }
                 else if (!audioSwitch.sfxEnabled && audioSwitch.musicEnabled)
                 {
-                    music.TransitionTo(transitionDuration);
+                    music?.TransitionTo(transitionDuration);
                 }
                 else
                 {
-                    none.TransitionTo(transitionDuration);
+                    none?.TransitionTo(transitionDuration);
                 }
             }
             else
             {
-                none.TransitionTo(transitionDuration);
+                none?.TransitionTo(transitionDuration);
             }
             // Runs after the snapshot transition starts, not when it ends.
             if (OnChange != null)

@@ -133,7 +133,9 @@ namespace H.Framework.Config
 
                 // Re-reads the fetch delay after the update, so a remotely changed RemoteConfig
                 // takes effect for the next cycle.
-                remoteConfigService.ApplyTimer(GetConfig<RemoteConfig>().ConfigFetchDelay);
+                // With no RemoteConfig listed, the default delay is kept, as at init.
+                var remoteConfig = configMap.ContainsKey(typeof(RemoteConfig)) ? GetConfig<RemoteConfig>() : ScriptableObject.CreateInstance<RemoteConfig>();
+                remoteConfigService.ApplyTimer(remoteConfig.ConfigFetchDelay);
             }
         }
 
@@ -186,11 +188,11 @@ namespace H.Framework.Config
 
             var config = configMap[type].Find(x => x.ConfigID == configID) as T;
 
-            // Only logs; Instantiate below is then handed null, which Unity rejects with an
-            // exception.
             if (config == null)
             {
                 Debug.LogErrorFormat("Config with configID: {0} not found.", configID);
+
+                return null;
             }
 
             TryDispatchOnReturn(config);
@@ -219,6 +221,8 @@ namespace H.Framework.Config
             if (config == null)
             {
                 Debug.LogErrorFormat("GameConfig with gameName: {0} not found.", gameName);
+
+                return null;
             }
 
             TryDispatchOnReturn(config);
@@ -233,8 +237,12 @@ namespace H.Framework.Config
         public void SetCurrentGame(string gameName)
         {
             // Stores a copy, so later remote updates do not reach the current game until it is set
-            // again.
-            CurrentGameConfig = GetGameConfig<GameConfig>(gameName);
+            // again. An unknown game name keeps the current game.
+            var config = GetGameConfig<GameConfig>(gameName);
+            if (config != null)
+            {
+                CurrentGameConfig = config;
+            }
         }
 
         /// <summary>

@@ -15,11 +15,11 @@ namespace H.Framework.Config
         [SerializeField] private string iOSDeathInterstitialPlacementID;
 
         /// <summary>
-        /// Android values are returned on every platform; the iOS fields are not read here.
+        /// iOS values are returned on iOS, and Android values on every other platform.
         /// </summary>
         public string GetAppID()
         {
-            return androidAppID;
+            return Application.platform == RuntimePlatform.IPhonePlayer ? iosAppID : androidAppID;
         }
         /// <summary>
         /// Order is rewarded, interstitial, death interstitial; all three are registered at SDK
@@ -31,15 +31,15 @@ namespace H.Framework.Config
         }
         public string GetRewardedPlacementID()
         {
-            return androidRewardedPlacementID;
+            return Application.platform == RuntimePlatform.IPhonePlayer ? iOSRewardedPlacementID : androidRewardedPlacementID;
         }
         public string GetInterstitialPlacementID()
         {
-            return androidInterstitialPlacementID;
+            return Application.platform == RuntimePlatform.IPhonePlayer ? iOSInterstitialPlacementID : androidInterstitialPlacementID;
         }
         public string GetDeathInterstitialPlacementID()
         {
-            return androidDeathInterstitialPlacementID;
+            return Application.platform == RuntimePlatform.IPhonePlayer ? iOSDeathInterstitialPlacementID : androidDeathInterstitialPlacementID;
         }
     }
 }

@@ -97,6 +97,12 @@ namespace H.Internal.Windows
 
 		private void OnFinishContinue( AdsResult result, string adsProvider)
 		{
+			// Only a completed ad earns the continue.
+			if (result != AdsResult.Finished)
+			{
+				return;
+			}
+
 			var resultsWindow = HFramework.Windows.GetWindow<WindowResult>();
 			if ( resultsWindow != null)
 			{

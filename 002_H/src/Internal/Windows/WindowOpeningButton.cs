@@ -36,7 +36,7 @@ namespace H.Internal.Windows
 		}
 
 		/// <summary>
-		/// The screen is pause only when the pause window is the starting window. An open result
+		/// The screen is pause only when the pause window is not the starting window. An open result
 		/// window gives game end. Anything else stays menu.
 		/// </summary>
 		private static void LogRankClicked()
@@ -45,7 +45,7 @@ namespace H.Internal.Windows
 
 			if (HInternal.Windows.GetWindow<WindowPause>())
 			{
-				if (HInternal.Windows.GetWindow<WindowPause>().IsStartingWindow)
+				if (!HInternal.Windows.GetWindow<WindowPause>().IsStartingWindow)
 				{
 					screen = AnalyticsConst.VALUE_PAUSE;
 				}

@@ -8,6 +8,13 @@ namespace H.Framework.Windows.Shaders
 	{
 		public bool shouldRecalculateInEditMode;
 
+		protected override void Awake()
+		{
+			base.Awake();
+			// Each image writes its UV ranges to its own copy, so images sharing a material keep their own.
+			material = new Material(material);
+		}
+
 		protected override void OnPopulateMesh(VertexHelper toFill)
 		{
 			// Runs after the base mesh so it reads the UVs the Image just generated.

@@ -107,12 +107,12 @@ namespace H.Games.Ski2D.Gameplay.Characters
         public void UpdateVerticalVelocity()
         {
             float targetVertSpeed = Mathf.Abs(this.characterRigidbody.velocity.y);
-            // Without boost the increase is multiplied by boostIncreasingSpeedFactor, and with
+            // With boost the increase is multiplied by boostIncreasingSpeedFactor, and without
             // boost it is not. Example: speed 10, factor 0.5, dt 0.02, boost factor 2 gives +0.2
-            // without boost and +0.1 with it.
+            // with boost and +0.1 without it.
             var speedIncrease = this.isBoostEnabled
-                ? targetVertSpeed * this.verticalSpeedChangeFactor * Time.deltaTime
-                : targetVertSpeed * this.verticalSpeedChangeFactor * Time.deltaTime * this.boostIncreasingSpeedFactor;
+                ? targetVertSpeed * this.verticalSpeedChangeFactor * Time.deltaTime * this.boostIncreasingSpeedFactor
+                : targetVertSpeed * this.verticalSpeedChangeFactor * Time.deltaTime;
             // The vertical speed is read as a magnitude and written back negative, so the
             // character always moves down the screen.
             this.characterRigidbody.velocity = new Vector2(this.characterRigidbody.velocity.x, this.ClampVerticalSpeed(targetVertSpeed + speedIncrease));

@@ -171,14 +171,16 @@ namespace H.Games.Ski2D.Gameplay.Characters
 
         public void RemoveIceTrails()
         {
-            // This finds every ice-trail-tagged object in the scene, not only this character's,
-            // and moves them under the middle group. That leaves them in the world instead of
-            // following the character.
+            // This character's ice trails are moved under the middle group, which leaves them in the
+            // world instead of following the character.
             GameObject[] iceTrails = GameObject.FindGameObjectsWithTag(TagManager.tags[TagType.IceTrail]);
 
             for (var i = 0; i < iceTrails.Length; i++)
             {
-                iceTrails[i].transform.SetParent(prefabsController.CurrentMiddleGroup.transform);
+                if (iceTrails[i].transform.parent == view.transform)
+                {
+                    iceTrails[i].transform.SetParent(prefabsController.CurrentMiddleGroup.transform);
+                }
             }
         }
 
@@ -310,14 +312,18 @@ namespace H.Games.Ski2D.Gameplay.Characters
             }
 
             GameObject part = this.parts[partKey];
-            // The target rotation is measured by rotating for real and then restoring, so the
-            // tween can animate to a rotation around the part's pivot.
+            // The target rotation and position are measured by rotating for real and then
+            // restoring, so the tweens can animate to a rotation around the part's pivot.
             Quaternion savedRotation = this.view.transform.rotation;
+            Vector3 savedPosition = this.view.transform.localPosition;
             this.view.transform.RotateAround(part.transform.position, axis, angle);
             Quaternion targetRotation = this.view.transform.rotation;
+            Vector3 targetPosition = this.view.transform.localPosition;
             this.view.transform.rotation = savedRotation;
+            this.view.transform.localPosition = savedPosition;
 
             this.view.transform.DORotateQuaternion(targetRotation, 0.3f);
+            this.view.transform.DOLocalMove(targetPosition, 0.3f);
         }
 
         /// <summary>

@@ -128,13 +128,16 @@ namespace H.Games.Ski2D.Gameplay.Map
         /// </summary>
         public void CalculateOffsets()
         {
-            // When no player is set, this hands off to SetPlayer, which calls back here; if
-            // GetInstance returns null, IsPlayerSet stays false and the two calls keep recursing.
+            // When no player is set, this hands off to SetPlayer, which calls back here; with no
+            // player found, the offsets wait for the next call.
             if (!IsPlayerSet)
             {
                 // Search player
                 PlayerBehaviour player = PlayerBehaviour.GetInstance();
-                SetPlayer(player);
+                if (player != null)
+                {
+                    SetPlayer(player);
+                }
                 return;
             }
 

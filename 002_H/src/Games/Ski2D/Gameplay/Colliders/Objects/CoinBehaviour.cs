@@ -142,7 +142,7 @@ namespace H.Games.Ski2D.Gameplay.Colliders.Objects
             TryStopAnimationSequence();
 
             animationSequence = DOTween.Sequence();
-            animationSequence.Append(transform.DOLocalMove(transform.InverseTransformPoint(screenPosition), 1.0f).SetEase(Ease.InSine));
+            animationSequence.Append(transform.DOLocalMove(mainCamera.transform.InverseTransformPoint(screenPosition), 1.0f).SetEase(Ease.InSine));
             // Six yoyo loops of 0.2 s give 1.2 s of horizontal squashing, a spin illusion that
             // outlasts the 1 s move.
             animationSequence.Join(sprite.transform.DOScale(new Vector3(0.15f, 1, 1), 0.2f).SetEase(Ease.InSine).SetLoops(6, LoopType.Yoyo));
@@ -175,6 +175,10 @@ namespace H.Games.Ski2D.Gameplay.Colliders.Objects
                 {
                     // Store in pool
                     StoreInPool();
+                }
+                else
+                {
+                    Destroy(gameObject);
                 }
             });
             animationSequence.Play();

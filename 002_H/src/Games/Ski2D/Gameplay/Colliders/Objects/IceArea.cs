@@ -20,9 +20,8 @@ namespace H.Games.Ski2D.Gameplay.Colliders.Objects
 
             if (IsGroupAlreadySpawnedIceArea())
             {
-                // Execution continues after Destroy because destruction is deferred until the end
-                // of the frame.
                 DestroyThisObject();
+                return;
             }
 
             IEnumerable<GameObject> overlappedColliders = CollidersUtility.GetOverlapedColliders(gameObject);
@@ -31,9 +30,11 @@ namespace H.Games.Ski2D.Gameplay.Colliders.Objects
             {
                 if (obj != gameObject)
                 {
-                    if (obj.GetComponent<IceArea>() != null)
+                    // An area already unparented for destruction no longer counts.
+                    if (obj.GetComponent<IceArea>() != null && obj.transform.parent != null)
                     {
                         DestroyThisObject();
+                        return;
                     }
                 }
             }
