@@ -171,15 +171,7 @@ namespace H.Games.Ski2D.Gameplay.Colliders.Objects
                 }
 
                 isCollected = false;
-                if (CanBeStoredInPool)
-                {
-                    // Store in pool
-                    StoreInPool();
-                }
-                else
-                {
-                    Destroy(gameObject);
-                }
+                CollidersUtility.DestroyOrStoreInPool(gameObject);
             });
             animationSequence.Play();
         }
