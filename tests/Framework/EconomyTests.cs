@@ -61,7 +61,7 @@ namespace Tests.Framework
         public void SoftCurrencyIsBoughtWithHardCurrency()
         {
             TestHost.Start();
-            SoftCurrencyShopItem coins = HFramework.Config.GetConfig<GameEconomyConfig>().SoftCurrencyShopIntems[0];
+            SoftCurrencyShopItem coins = HFramework.Config.GetConfig<GameEconomyConfig>().SoftCurrencyShopItems[0];
             Shop.TryAddCurrency(CurrencyType.Hard, coins.HubPrice + 5);
             Assert.True(Shop.TryBuyItem(coins));
             Assert.False(Shop.TryBuyItem(coins));

@@ -104,6 +104,6 @@ namespace H.Common.Analytics
         /// Event name text; renaming the field does not change what is sent, but changing the
         /// string splits the event's history.
         /// </summary>
-        public static string SEND_CHALLGENGE = "send_challenge_clicked";
+        public static string SEND_CHALLENGE = "send_challenge_clicked";
     }
 }

@@ -176,12 +176,12 @@ namespace H.Common.Analytics
             }
         }
 
-        private void PushFocusEvent(string eventaFocused, Dictionary<string, object> dict)
+        private void PushFocusEvent(string eventName, Dictionary<string, object> dict)
         {
             dict.Add(AnalyticsConst.PARAM_FIRST, AnalyticsConst.VALUE_GAMEPLAY);
             // The score is cast to int, so any fraction is dropped, e.g. 12.9 is sent as 12.
             dict.Add(AnalyticsConst.PARAM_VALUE, (int)HCommon.GameplayInterface.GetScore());
-            LogCustomEvent(eventaFocused, dict);
+            LogCustomEvent(eventName, dict);
         }
 
 

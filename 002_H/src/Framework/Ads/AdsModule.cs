@@ -143,15 +143,15 @@ namespace H.Framework.Ads
             // Interstitial ads only clear their callbacks when the next ad starts, because
             // ClearAdCallbacks is not added here.
             service.OnAdFinish = null;
-            service.OnAdFinish += LogInterstitalAdEnded;
+            service.OnAdFinish += LogInterstitialAdEnded;
             LogAdStartedEvent(service.AdsProvider, AnalyticsConst.VALUE_RESTART);
             service.ShowInterstitialVideo();
             return true;
         }
 
-        private void LogInterstitalAdEnded(AdsResult adsResult, string adsProivder)
+        private void LogInterstitialAdEnded(AdsResult adsResult, string adsProvider)
         {
-            LogAdEnded(adsProivder, AnalyticsConst.VALUE_RESTART);
+            LogAdEnded(adsProvider, AnalyticsConst.VALUE_RESTART);
         }
 
         internal bool ShowDeathInterstitialVideo()

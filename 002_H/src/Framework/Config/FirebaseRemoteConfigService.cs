@@ -73,15 +73,15 @@ namespace H.Framework.Config
 
             // Values the Firebase backend leaves unset come back as StaticValue and are skipped,
             // keeping local asset values.
-            ConfigValue confingValue = FirebaseRemoteConfig.GetValue(config.ConfigID, null);
+            ConfigValue configValue = FirebaseRemoteConfig.GetValue(config.ConfigID, null);
 
-            if (confingValue.Source != ValueSource.StaticValue)
+            if (configValue.Source != ValueSource.StaticValue)
             {
                 try
                 {
                     // Only fields present in the JSON are overwritten; malformed JSON is logged
                     // and the asset keeps its prior values.
-                    JsonUtility.FromJsonOverwrite(confingValue.StringValue, config);
+                    JsonUtility.FromJsonOverwrite(configValue.StringValue, config);
                 }
                 catch (ArgumentException ex)
                 {

@@ -35,7 +35,7 @@ namespace H.Framework.Config
         /// Returns the live list, so edits, such as setting LocalizedPrice, persist on this config
         /// instance.
         /// </summary>
-        public List<SoftCurrencyShopItem> SoftCurrencyShopIntems
+        public List<SoftCurrencyShopItem> SoftCurrencyShopItems
         {
             get { return softCurrencyShopItems; }
         }

@@ -137,7 +137,7 @@ namespace H.Framework.CrossPromo
         /// Checks if spectaed situations prevents from putting ads up
         /// </summary>
         /// <returns></returns>
-        private bool ShouldBlockInterstitals()
+        private bool ShouldBlockInterstitials()
         {
              // Blocks during gameplay and also whenever neither a pause nor a result window is
              // open.
@@ -151,7 +151,7 @@ namespace H.Framework.CrossPromo
         private IEnumerator ShowInterstitials()
         {
             // Polls every 5 seconds until a pause or result window is open outside gameplay.
-            while (ShouldBlockInterstitals())
+            while (ShouldBlockInterstitials())
                 yield return new WaitForSeconds(5f);
 
             bool adDisplayed = false;

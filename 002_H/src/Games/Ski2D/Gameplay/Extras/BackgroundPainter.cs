@@ -10,13 +10,13 @@ namespace H.Games.Ski2D.Gameplay.Extras
         /// </summary>
         const float SPEED_FACTOR = 0.0115f;
 
-        private Material backgorundMaterial;
+        private Material backgroundMaterial;
 
         private void Awake()
         {
             // sharedMaterial is modified directly, so every renderer using this material scrolls
             // together.
-            backgorundMaterial = GetComponent<MeshRenderer>().sharedMaterial;
+            backgroundMaterial = GetComponent<MeshRenderer>().sharedMaterial;
         }
 
         private void Update()
@@ -26,7 +26,7 @@ namespace H.Games.Ski2D.Gameplay.Extras
 
         private void UpdateOffset()
         {
-            backgorundMaterial.SetFloat("_Offset", -transform.position.y * SPEED_FACTOR % 100);
+            backgroundMaterial.SetFloat("_Offset", -transform.position.y * SPEED_FACTOR % 100);
         }
     }
 }
