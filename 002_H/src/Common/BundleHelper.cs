@@ -14,32 +14,32 @@ namespace H.Common
 	    {
             // Android only: asks the package manager for a launch intent; a null intent means the
             // app is not installed, so the store page opens instead.
-            bool HasApp = false;
-            AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
-            AndroidJavaObject packageManager = ca.Call<AndroidJavaObject>("getPackageManager");
-            AndroidJavaObject LaunchIntent = null;
+            bool hasApp = false;
+            AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+            AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
+            AndroidJavaObject launchIntent = null;
            
-                LaunchIntent = packageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", appBundle);
-                HasApp = (LaunchIntent != null);
+                launchIntent = packageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", appBundle);
+                hasApp = (launchIntent != null);
            
 
-            if (!HasApp)
+            if (!hasApp)
             {
                 string storeURL = HInternal.App.GetAppURL(appBundle);
                 Application.OpenURL(storeURL);
             }
             else {
-                ca.Call("startActivity", LaunchIntent);
+                currentActivity.Call("startActivity", launchIntent);
             }
             // The Java references are disposed on both paths; the intent only when one was
             // returned.
-            up.Dispose();
-            ca.Dispose();
+            unityPlayer.Dispose();
+            currentActivity.Dispose();
             packageManager.Dispose();
-            if (LaunchIntent != null)
+            if (launchIntent != null)
             {
-                LaunchIntent.Dispose();
+                launchIntent.Dispose();
             }
 		}
 

@@ -12,7 +12,7 @@ namespace H.Framework.Analytics
             // The Unity bundle identifier is used as the app ID; the iOS app ID in the config is
             // not read here.
             AppsFlyer.setAppID(UnityEngine.Application.identifier);
-            AppsFlyer.init(afConfig.GetDevKey);
+            AppsFlyer.init(afConfig.DevKey);
             // The device identifier doubles as the customer user ID.
             AppsFlyer.setCustomerUserID(UnityEngine.SystemInfo.deviceUniqueIdentifier);
         }

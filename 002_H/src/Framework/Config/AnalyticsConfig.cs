@@ -116,7 +116,7 @@ namespace H.Framework.Config
             }
         }
 
-        public string GetDevKey
+        public string DevKey
         {
             get
             {

@@ -34,10 +34,10 @@ namespace H.Games.Ski2D.Gameplay.Characters
         {
             // Collisions are ignored before the run has started, after death, and when no
             // CharacterBehaviour was found on this object.
-            var characterTypeCanDead = this.characterBehaviour != null 
+            var characterCanDie = this.characterBehaviour != null 
                                        && !this.characterBehaviour.IsDead 
                                        && this.characterBehaviour.AlreadyStarted;
-            if (!characterTypeCanDead)
+            if (!characterCanDie)
             {
                 return;
             }
@@ -48,7 +48,7 @@ namespace H.Games.Ski2D.Gameplay.Characters
 
             // Only the five listed obstacle types end the run; any other type leaves the character
             // alive.
-            var canDead = true;
+            var isFatalCollision = true;
             switch (type)
             {
                 case CollisionType.Tree:
@@ -67,13 +67,13 @@ namespace H.Games.Ski2D.Gameplay.Characters
                     this.ProcessCharacterCollision(collidedObject);
                     break;
                 default:
-                    canDead = false;
+                    isFatalCollision = false;
                     break;
             }
 
             // The per-type reaction runs first, so stopping, falling or fighting is already under
             // way when the death flag is set.
-            if (canDead)
+            if (isFatalCollision)
             {
                 this.StartDeadAnimation(type);
             }

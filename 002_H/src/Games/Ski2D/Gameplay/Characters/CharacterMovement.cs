@@ -164,8 +164,8 @@ namespace H.Games.Ski2D.Gameplay.Characters
         {
             // This brakes in proportion to the current speed and never passes zero. Example: x 5,
             // dt 0.02, factor 0.5, 20 gives a 1 per frame reduction.
-            var velocity = currentVelocity.x * Time.deltaTime * this.horizontalSpeedChangeFactor * velocityFactor * 20f;
-            return new Vector2(currentVelocity.x > 0 ? Mathf.Max(0, (currentVelocity.x - (velocity))) : Mathf.Min(0, currentVelocity.x - velocity), currentVelocity.y);
+            var speedChange = currentVelocity.x * Time.deltaTime * this.horizontalSpeedChangeFactor * velocityFactor * 20f;
+            return new Vector2(currentVelocity.x > 0 ? Mathf.Max(0, currentVelocity.x - speedChange) : Mathf.Min(0, currentVelocity.x - speedChange), currentVelocity.y);
         }
 
         /// <summary>
@@ -180,8 +180,8 @@ namespace H.Games.Ski2D.Gameplay.Characters
             // The step is either proportional to the current speed or the minimum step, whichever
             // is larger, so steering from a standstill still accelerates. Both are scaled by the
             // ice factor.
-            float velocity = Mathf.Max(Mathf.Abs(currentVelocity.x) * Time.deltaTime * this.horizontalSpeedChangeFactor * velocityFactor, minHorizontalChangeSpeed * velocityFactor);
-            return new Vector2(type == MovementType.MoveLeft ? Mathf.Max(currentVelocity.x - velocity, -this.maxHorizontalSpeed) : Mathf.Min(currentVelocity.x + velocity, this.maxHorizontalSpeed), currentVelocity.y);
+            float speedChange = Mathf.Max(Mathf.Abs(currentVelocity.x) * Time.deltaTime * this.horizontalSpeedChangeFactor * velocityFactor, minHorizontalChangeSpeed * velocityFactor);
+            return new Vector2(type == MovementType.MoveLeft ? Mathf.Max(currentVelocity.x - speedChange, -this.maxHorizontalSpeed) : Mathf.Min(currentVelocity.x + speedChange, this.maxHorizontalSpeed), currentVelocity.y);
         }
 
         /// <summary>

@@ -89,10 +89,10 @@ namespace H.Games.Ski2D.Gameplay.Characters
             {
                 // LookRotation with a zero velocity has no defined direction and Unity logs a
                 // warning, so a stopped character keeps an unreliable facing.
-                var roundingSphere = Quaternion.LookRotation(this.characterRigidbody.velocity, this.characterRigidbody.transform.right);
+                var velocityRotation = Quaternion.LookRotation(this.characterRigidbody.velocity, this.characterRigidbody.transform.right);
                 if (this.characterBehaviour.movement.IsBackFromIce)
                 {
-                    var targetDeltaAngle = Mathf.DeltaAngle(this.view.transform.rotation.eulerAngles.x, roundingSphere.eulerAngles.x);
+                    var targetDeltaAngle = Mathf.DeltaAngle(this.view.transform.rotation.eulerAngles.x, velocityRotation.eulerAngles.x);
                     var delta = this.iceAngularSpeed * Time.deltaTime * 2f;
                     // After ice the view turns in fixed steps at twice the ice speed until it is
                     // within one step of the target, then snaps and clears the flag. The step is
@@ -104,13 +104,13 @@ namespace H.Games.Ski2D.Gameplay.Characters
                     }
                     else
                     {
-                        this.view.transform.rotation = roundingSphere;
+                        this.view.transform.rotation = velocityRotation;
                         this.characterBehaviour.movement.IsBackFromIce = false;
                     }
                 }
                 else
                 {
-                    this.view.transform.rotation = roundingSphere;
+                    this.view.transform.rotation = velocityRotation;
                 }
             }
         }

@@ -143,10 +143,10 @@ namespace H.Games.Ski2D.Gameplay.Map
 
             GameplayCamera gameplayCamera = SkiSingleton<GameplayCamera>.GetInstance();
             GameObject mainCamera = gameplayCamera.gameObject;
-            Camera c = mainCamera.GetComponent<Camera>();
+            Camera camera = mainCamera.GetComponent<Camera>();
 
-            Vector3 lowerLeftScreenWorldPoint = c.ScreenToWorldPoint(new Vector3(0, 0, -mainCamera.transform.position.z));
-            Vector3 upperRightScreenWorldPoint = c.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, -mainCamera.transform.position.z));
+            Vector3 lowerLeftScreenWorldPoint = camera.ScreenToWorldPoint(new Vector3(0, 0, -mainCamera.transform.position.z));
+            Vector3 upperRightScreenWorldPoint = camera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, -mainCamera.transform.position.z));
             Vector3 playerPos = playerBehaviour.transform.position;
 
             // Offsets are relative to the player, so the view edges follow the player as it moves.

@@ -74,10 +74,10 @@ namespace H.Games.Ski2D.Gameplay.Score
         {
             if (softCurrencyView == null)
             {
-                DorraniaSoftCurrencyCounter temp = FindObjectOfType<DorraniaSoftCurrencyCounter>();
-                if (temp != null)
+                DorraniaSoftCurrencyCounter counter = FindObjectOfType<DorraniaSoftCurrencyCounter>();
+                if (counter != null)
                 {
-                    softCurrencyView = temp.gameObject;
+                    softCurrencyView = counter.gameObject;
                 }
             }
         }

@@ -38,10 +38,10 @@ namespace H.Games.Ski2D.Gameplay.Characters.Enemy
                 return;
             }
 
-            EnemiesSpawningRange randomPoint = this.spawningRanges[UnityEngine.Random.Range(0, this.spawningRanges.Length)];
+            EnemiesSpawningRange spawningRange = this.spawningRanges[UnityEngine.Random.Range(0, this.spawningRanges.Length)];
             // range is a normalized rectangle from 0 to 1 of the screen. For example, x 0.9 on a
             // 1080-pixel-wide screen gives pixel 972.
-            var screenPoint = new Vector2(UnityEngine.Random.Range(randomPoint.range.min.x, randomPoint.range.max.x) * Screen.width, UnityEngine.Random.Range(randomPoint.range.min.y, randomPoint.range.max.y) * Screen.height);
+            var screenPoint = new Vector2(UnityEngine.Random.Range(spawningRange.range.min.x, spawningRange.range.max.x) * Screen.width, UnityEngine.Random.Range(spawningRange.range.min.y, spawningRange.range.max.y) * Screen.height);
 
             if (uiController == null)
             {
@@ -49,9 +49,9 @@ namespace H.Games.Ski2D.Gameplay.Characters.Enemy
             }
             // The arrow shows for the same spawningDelay that the coroutine waits, so the warning
             // lasts until the enemy appears.
-            uiController.ShowArrow(screenPoint, randomPoint.direction, this.spawningDelay);
+            uiController.ShowArrow(screenPoint, spawningRange.direction, this.spawningDelay);
 
-            StartCoroutine(this.SpawnEnemyWithDelay(this.spawningDelay, screenPoint, randomPoint.direction));
+            StartCoroutine(this.SpawnEnemyWithDelay(this.spawningDelay, screenPoint, spawningRange.direction));
         }
 
         /// <summary>

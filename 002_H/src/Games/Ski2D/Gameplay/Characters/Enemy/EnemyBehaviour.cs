@@ -161,11 +161,11 @@ namespace H.Games.Ski2D.Gameplay.Characters.Enemy
 
             // Coins are centred bonusCoinsSpawnDistance below the player and scattered plus or
             // minus the range on both axes.
-            float spawnDistance = (playerPos.y - bonusCoinsSpawnDistance);
+            float spawnCenterY = (playerPos.y - bonusCoinsSpawnDistance);
 
             for (var i = 0; i < bonusCoinsSpawnAmount; i++)
             {
-                Vector3 coinPos = new Vector3(UnityEngine.Random.Range(playerPos.x - bonusCoinsSpawnRange, playerPos.x + bonusCoinsSpawnRange), UnityEngine.Random.Range(spawnDistance - bonusCoinsSpawnRange, spawnDistance + bonusCoinsSpawnRange), playerPos.z);
+                Vector3 coinPos = new Vector3(UnityEngine.Random.Range(playerPos.x - bonusCoinsSpawnRange, playerPos.x + bonusCoinsSpawnRange), UnityEngine.Random.Range(spawnCenterY - bonusCoinsSpawnRange, spawnCenterY + bonusCoinsSpawnRange), playerPos.z);
 
                 GameObject coin = prefabsController.SpawnObject(scoreController.coinPrefab, prefabsController.CurrentMiddleGroup.transform, coinPos);
                 // canBeDestroyedOnSpawning is set on every bonus coin.

@@ -124,10 +124,10 @@ namespace H.Games.Ski2D.Gameplay.Colliders.Objects
             const float MULTIPLIER = 0.3f; // This to obtain the screen in case the canvas is scaled (by adding this part to the screen size)
             // Example: with a screen width of 1000, the target is 300 pixels beyond the top-right
             // corner on both axes.
-            float value = Screen.width * MULTIPLIER;
+            float offscreenMargin = Screen.width * MULTIPLIER;
             // Uses -camera z as the depth, so the point lands on the z = 0 plane that the game
             // objects sit on.
-            Vector3 screenPosition = mainCamera.ScreenToWorldPoint(new Vector3(Screen.width + value, Screen.height + value, -mainCamera.transform.position.z));
+            Vector3 targetPosition = mainCamera.ScreenToWorldPoint(new Vector3(Screen.width + offscreenMargin, Screen.height + offscreenMargin, -mainCamera.transform.position.z));
             // Parenting to the camera keeps the flight relative to the view while the camera keeps
             // scrolling.
             transform.SetParent(mainCamera.transform);
@@ -142,7 +142,7 @@ namespace H.Games.Ski2D.Gameplay.Colliders.Objects
             TryStopAnimationSequence();
 
             animationSequence = DOTween.Sequence();
-            animationSequence.Append(transform.DOLocalMove(mainCamera.transform.InverseTransformPoint(screenPosition), 1.0f).SetEase(Ease.InSine));
+            animationSequence.Append(transform.DOLocalMove(mainCamera.transform.InverseTransformPoint(targetPosition), 1.0f).SetEase(Ease.InSine));
             // Six yoyo loops of 0.2 s give 1.2 s of horizontal squashing, a spin illusion that
             // outlasts the 1 s move.
             animationSequence.Join(sprite.transform.DOScale(new Vector3(0.15f, 1, 1), 0.2f).SetEase(Ease.InSine).SetLoops(6, LoopType.Yoyo));

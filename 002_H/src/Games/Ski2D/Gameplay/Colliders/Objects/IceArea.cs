@@ -79,19 +79,19 @@ namespace H.Games.Ski2D.Gameplay.Colliders.Objects
 
         private void OnTriggerEnter2D(Collider2D other)
         {
-            CharacterCollisionController temporal = other.gameObject.GetComponent<CharacterCollisionController>();
-            if (temporal != null)
+            CharacterCollisionController characterCollision = other.gameObject.GetComponent<CharacterCollisionController>();
+            if (characterCollision != null)
             {
-                temporal.EnterArea(collisionType);
+                characterCollision.EnterArea(collisionType);
             }
         }
 
         private void OnTriggerExit2D(Collider2D other)
         {
-            CharacterCollisionController temporal = other.gameObject.GetComponent<CharacterCollisionController>();
-            if (temporal != null)
+            CharacterCollisionController characterCollision = other.gameObject.GetComponent<CharacterCollisionController>();
+            if (characterCollision != null)
             {
-                temporal.ExitArea(collisionType);
+                characterCollision.ExitArea(collisionType);
             }
         }
 

@@ -18,7 +18,7 @@ namespace H.Games.Ski2D.Gameplay.Colliders.Objects
         /// Despawn is attempted only once per spawn; Reset clears just the spawn flag, so reuse
         /// depends on the next spawn setting this again.
         /// </summary>
-        private bool shouldTryingDespawn;
+        private bool shouldTryDespawn;
         private MapController mapController;
         [HideInInspector]
         public Enums.DirectionType direction;
@@ -37,7 +37,7 @@ namespace H.Games.Ski2D.Gameplay.Colliders.Objects
             }
             else
             {
-                if (shouldTryingDespawn)
+                if (shouldTryDespawn)
                 {
                     TryDespawn();
                 }
@@ -68,7 +68,7 @@ namespace H.Games.Ski2D.Gameplay.Colliders.Objects
 
                 spawnedNextWall = true;
 
-                shouldTryingDespawn = true;
+                shouldTryDespawn = true;
             }
         }
 
@@ -89,7 +89,7 @@ namespace H.Games.Ski2D.Gameplay.Colliders.Objects
             }
             wallsCreator.StoreWall(transform.parent.gameObject);
 
-            shouldTryingDespawn = false;
+            shouldTryDespawn = false;
         }
 
         private WallsCreator GetWallsCreator()
