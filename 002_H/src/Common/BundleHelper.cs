@@ -14,15 +14,11 @@ namespace H.Common
 	    {
             // Android only: asks the package manager for a launch intent; a null intent means the
             // app is not installed, so the store page opens instead.
-            bool hasApp = false;
             AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
             AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
-            AndroidJavaObject launchIntent = null;
-           
-                launchIntent = packageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", appBundle);
-                hasApp = (launchIntent != null);
-           
+            AndroidJavaObject launchIntent = packageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", appBundle);
+            bool hasApp = launchIntent != null;
 
             if (!hasApp)
             {

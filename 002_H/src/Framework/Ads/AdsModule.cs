@@ -109,8 +109,7 @@ namespace H.Framework.Ads
             service.OnAdFinish += ClearAdCallbacks;
             service.OnAdFinish += LogRewardedAdEnded;
 
-            string adsProvider = service.AdsProvider;
-            LogAdStartedEvent(adsProvider, AnalyticsConst.VALUE_CONTINUE);
+            LogAdStartedEvent(service.AdsProvider, AnalyticsConst.VALUE_CONTINUE);
 
             service.ShowRewardedVideo();
             return true;

@@ -37,7 +37,6 @@ namespace H.Framework.Analytics
         private Dictionary<string, string> GetAsStringDict(Dictionary<string, object> eventData)
         {
             return eventData
-                .Select(x => x)
                 .ToDictionary(a => a.Key, a => a.Value == null ? null : a.Value.ToString());
         }
     }

@@ -19,7 +19,7 @@ namespace H.Framework.Analytics
         public void LogMonetizeEvent(Dictionary<string, object> eventData, long cents)
         {
             // The copy keeps nulls; they are dropped below when parameters are built.
-            var clonedDict = eventData.ToDictionary(d => d.Key, d => d.Value == null ? null : d.Value);
+            var clonedDict = eventData.ToDictionary(d => d.Key, d => d.Value);
             // Price is sent as whole cents, e.g. 199 for a price of 1.99.
             clonedDict["price"] = cents;
             Parameter[] parametersArray = GetAsParametersArray(clonedDict);

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine.Analytics;
 
 namespace H.Framework.Analytics
 {
@@ -12,7 +11,7 @@ namespace H.Framework.Analytics
         public void LogCustomEvent(string eventName, Dictionary<string, object> eventData)
         {
             // The result is not inspected, so failed sends are ignored.
-            AnalyticsResult result = UnityEngine.Analytics.Analytics.CustomEvent(eventName, eventData);
+            UnityEngine.Analytics.Analytics.CustomEvent(eventName, eventData);
         }
 
         /// <summary>

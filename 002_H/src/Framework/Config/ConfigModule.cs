@@ -109,8 +109,7 @@ namespace H.Framework.Config
 
             // First throws InvalidOperationException when no config of exactly type GameConfig is
             // in the list.
-            var gameConfig = configs.First(x => x.GetType() == typeof(GameConfig)) as GameConfig;
-            currentGameConfig = gameConfig;
+            currentGameConfig = configs.First(x => x.GetType() == typeof(GameConfig)) as GameConfig;
         }
 
         /// <summary>
@@ -197,8 +196,7 @@ namespace H.Framework.Config
 
             TryDispatchOnReturn(config);
 
-            var newInstance = Instantiate(config);
-            return newInstance;
+            return Instantiate(config);
         }
 
         /// <summary>

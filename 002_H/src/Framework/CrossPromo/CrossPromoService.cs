@@ -122,8 +122,7 @@ namespace H.Framework.CrossPromo
         {
             if (RestartAdController.CanShowRestartVideoAd())
             {
-                bool isRestartInterstitialDisplayed = false;
-                isRestartInterstitialDisplayed = HFramework.Ads.ShowInterstitialVideo();
+                bool isRestartInterstitialDisplayed = HFramework.Ads.ShowInterstitialVideo();
 
                 if (isRestartInterstitialDisplayed)
                 {
@@ -154,8 +153,7 @@ namespace H.Framework.CrossPromo
             while (ShouldBlockInterstitials())
                 yield return new WaitForSeconds(5f);
 
-            bool adDisplayed = false;
-            adDisplayed = HFramework.Ads.ShowInterstitialVideo();
+            bool adDisplayed = HFramework.Ads.ShowInterstitialVideo();
             if (adDisplayed)
             {
                 // Same listener requirement as for the restart interstitial.

@@ -166,7 +166,7 @@ namespace H.Games.Ski2D.Gameplay.Characters
 
         public void AddIceTrail()
         {
-            GameObject iceTrail = GameObject.Instantiate(iceTrailPrefab, view.transform);
+            GameObject.Instantiate(iceTrailPrefab, view.transform);
         }
 
         public void RemoveIceTrails()

@@ -190,7 +190,7 @@ namespace H.Games.Ski2D.Gameplay.Score
         // To update the score view with the new value
         private void UpdateScoreView()
         {
-            HCommon.GameplayInterface.UpdateScore(Mathf.RoundToInt(CurrentScore));
+            HCommon.GameplayInterface.UpdateScore(CurrentScore);
         }
 
         public bool ShouldSpawnBonusGate()

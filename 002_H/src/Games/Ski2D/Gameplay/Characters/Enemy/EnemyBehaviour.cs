@@ -161,7 +161,7 @@ namespace H.Games.Ski2D.Gameplay.Characters.Enemy
 
             // Coins are centred bonusCoinsSpawnDistance below the player and scattered plus or
             // minus the range on both axes.
-            float spawnCenterY = (playerPos.y - bonusCoinsSpawnDistance);
+            float spawnCenterY = playerPos.y - bonusCoinsSpawnDistance;
 
             for (var i = 0; i < bonusCoinsSpawnAmount; i++)
             {

@@ -133,7 +133,7 @@ namespace H.Games.Ski2D.Gameplay.Colliders.Objects
             transform.SetParent(mainCamera.transform);
 
             SpriteRenderer renderer = GetComponentInChildren<SpriteRenderer>();
-            GameObject sprite = (renderer == null ? gameObject : GetComponentInChildren<SpriteRenderer>().gameObject);
+            GameObject sprite = renderer == null ? gameObject : renderer.gameObject;
             // Moves the sprite to the TopCollider layer for the flight; if the coin has no child
             // SpriteRenderer, the root object is used instead.
             sprite.layer = LayerMask.NameToLayer(LayersManager.layers[LayersType.TopCollider]);
