@@ -14,7 +14,7 @@ namespace H.Framework.Ads
         #region Public properties
         public bool IsReadyInterstitial { get { return false; } }
         public bool IsReadyDeathInterstitial { get { return false; } }
-        public string AdsProvider { get { return "unity_ads"; } }
+        public string AdsProvider { get { return Common.Analytics.AnalyticsConst.VALUE_UNITYADS; } }
         public bool IsPlayingAd { get { return isPlaying; } }
         public void ShowInterstitialVideo() { }
         public void ShowDeathInterstitialVideo() { }
